@@ -1,0 +1,16 @@
+using UnityEngine;
+/// <summary>
+/// Start and Update are empty, so this component has no effect.
+/// </summary>
+public class CameraBehavior : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
