@@ -129,9 +129,9 @@ public class CPUGoalOnly : MonoBehaviour {
 
     public void buttonPopup () {
         if (resultLevel) {
-            ui.nextLevelGoal ();
+            ui.loadNextGoalLvl ();
         } else {
-            ui.tryAgainGoal ();
+            ui.changeScene ();
         }
     }
 }

@@ -37,6 +37,7 @@ public class GoalTenderController : MonoBehaviour
             // stays at the puck direction from the last frame before.
             targetRotation = Quaternion.LookRotation(puckT.position - iam.position);
         }
+        iam.rotation = targetRotation;
     }
 
     /// <summary>

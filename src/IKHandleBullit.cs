@@ -7,7 +7,7 @@ using UnityEngine;
 /// camera between a first-person view aimed at the puck and a third-person view aimed at the stick.
 /// </summary>
 public class IKHandleBullit : MonoBehaviour {
-	private ColDetectionBullit col;
+	private ColDetection col;
 	
 	private int cameraPosition;
 
@@ -158,7 +158,7 @@ public class IKHandleBullit : MonoBehaviour {
 
 		camera_offset=camera_offset_1st;
 		cameraComponent.fieldOfView=75;
-		col=GameObject.Find("puck").GetComponent<ColDetectionBullit>();
+		col=GameObject.Find("puck").GetComponent<ColDetection>();
 
 
 		// Always true here, because camera_offset was just set to the first-person offset, so play

@@ -54,6 +54,7 @@ public class ShootController : MonoBehaviour
     public float power;
     public Transform headMain;
     Vector3 headBlockOffsetLocal;
+    Vector3 headBlockOffsetLocalDefault;
 
     public SphereCollider shootTrigger;
     public SphereCollider blockTrigger;
@@ -68,6 +69,7 @@ public class ShootController : MonoBehaviour
         offsetMain = positionController.offset;
         offsetMainRot = positionController.offsetRotation;
         // Head position used while blocking is 0.7 units above its resting local position.
+        headBlockOffsetLocalDefault = headMain.localPosition;
         headBlockOffsetLocal = headMain.localPosition + new Vector3(0, 0.7f, 0);
 
         offsetLeftDirect = offsetMain + new Vector3(0, 0, -0.15f);
@@ -277,7 +279,6 @@ public class ShootController : MonoBehaviour
         shootTrigger.enabled = false;
         blockTrigger.enabled = true;
         animator.SetBool("Block", true);
-        // The head is never put back in blockButtonEnd, so it stays raised after the first block.
         headMain.localPosition = headBlockOffsetLocal;
     }
 
@@ -291,6 +292,7 @@ public class ShootController : MonoBehaviour
         shootTrigger.enabled = true;
         blockTrigger.enabled = false;
         block = false;
+        headMain.localPosition = headBlockOffsetLocalDefault;
         animator.SetBool("Block", false);
     }
 

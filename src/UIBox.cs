@@ -54,8 +54,6 @@ public class UIBox : MonoBehaviour {
     public void showPlusMoney(int money)
     {
         plusMoneyObj.SetActive(true);
-        // This also stores coins, so callers that already added them store the amount twice.
-        addMoney(money);
         StartCoroutine(showPlusMoneyE(money));
     }
 
@@ -76,7 +74,6 @@ public class UIBox : MonoBehaviour {
     public void win()
     {
         showResult("You Win!");
-        // Together with showPlusMoney, a win stores 30 coins while the screen shows +15.
         addMoney(15);
         showPlusMoney(15);
         StartCoroutine(loadMenu());

@@ -1361,6 +1361,72 @@ public class UIControl : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// saveLastLevel's rule for the goal-keeping levels: only raises the level stored in "dllg".
+    /// The current scene must be "Start_bullit_goalonly_" followed by an integer.
+    /// </summary>
+    public void saveLastLevelGoal()
+    {
+        int lastLevel;
+        try
+        {
+            lastLevel = int.Parse(File.ReadAllText(Application.persistentDataPath + "/dllg"));
+        }
+        catch
+        {
+            lastLevel = 0;
+        }
+
+        int currentLevel = int.Parse(SceneManager.GetActiveScene().name.Replace("Start_bullit_goalonly_", string.Empty));
+
+        if (lastLevel < currentLevel)
+        {
+            File.WriteAllText(Application.persistentDataPath + "/dllg", currentLevel + string.Empty);
+        }
+    }
+
+    /// <summary>
+    /// Adds to the coin total in the "mv" file that UIBox keeps and returns the new total. A
+    /// missing or unreadable file counts as 0 coins.
+    /// </summary>
+    public int addMoney(int money)
+    {
+        int ownMoney;
+        try
+        {
+            ownMoney = int.Parse(File.ReadAllText(Application.persistentDataPath + "/mv"));
+        }
+        catch
+        {
+            ownMoney = 0;
+        }
+        File.WriteAllText(Application.persistentDataPath + "/mv", (ownMoney + money).ToString());
+        return ownMoney + money;
+    }
+
+    /// <summary>
+    /// Shows "+money" counting up on the Score_plus label, as UIBox does on its label. It stores
+    /// nothing.
+    /// </summary>
+    public void showPlusMoney(int money)
+    {
+        StartCoroutine(showPlusMoneyC(money));
+    }
+
+    IEnumerator showPlusMoneyC(int money)
+    {
+        Text plusMoney = ScorePlus.GetComponent<Text>();
+        plusMoney.enabled = true;
+        float currentMoney = 0;
+        while (currentMoney < (money - 2))
+        {
+            currentMoney = Mathf.Lerp(currentMoney, money, Time.deltaTime * 2);
+            plusMoney.text = "+" + currentMoney.ToString("F0");
+            yield return new WaitForEndOfFrame();
+        }
+        plusMoney.text = "+" + money.ToString("F0");
+    }
+
     public void imageResizeIn(string str)
     {
     }

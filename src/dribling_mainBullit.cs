@@ -12,7 +12,7 @@ public class Dribling_mainBullit : MonoBehaviour {
   private float SpeedLimit = 100f;
   public Vector2 deltaLeftJoy;
   public bool blockInput;
-  private ColDetectionBullit col;
+  private ColDetection col;
   public int level;
   public float scoreMain;
   public float contraintXL;
@@ -165,7 +165,7 @@ public class Dribling_mainBullit : MonoBehaviour {
     EnableDeltaValue();
     LHTransform.localPosition = LHPositionLeft;
     RHTransform.localPosition = RHPositionLeft;
-    col = puck.GetComponent<ColDetectionBullit>();
+    col = puck.GetComponent<ColDetection>();
   }
 
   private void Update() {

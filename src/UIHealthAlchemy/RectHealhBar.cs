@@ -50,6 +50,8 @@ namespace UIHealthAlchemy
                         size.y = (FullLine.rect.height) * (_Value * (Max - Min) + Min);
                     }
                     CurrLine.sizeDelta = size;
+                    // Mirrored so that Update's per-frame copy keeps a value set from code.
+                    this.value = value;
                 }
             }
         }
@@ -59,8 +61,6 @@ namespace UIHealthAlchemy
         }
         private void Update()
         {
-            // The serialized slider is re-applied every frame, so a Value set from code is
-            // overwritten on the next Update.
             Value = value;
         }
     }

@@ -1,0 +1,64 @@
+// The start: helpers that the scene builders share. Each builder (Scenes.*.cs) registers itself in
+// a static method named Register...; Game.Setup calls them all.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Play
+{
+    public static partial class Scenes
+    {
+        /// <summary>A new object, under a parent when one is given, at a local position.</summary>
+        public static GameObject Obj(string name, Transform parent = null, Vector3? localPosition = null)
+        {
+            var go = new GameObject(name);
+            if (parent != null) go.transform.SetParent(parent, false);
+            go.transform.localPosition = localPosition ?? Vector3.zero;
+            return go;
+        }
+
+        /// <summary>A new object with a component, the component returned.</summary>
+        public static T Obj<T>(string name, Transform parent = null, Vector3? localPosition = null) where T : Component, new() =>
+            Obj(name, parent, localPosition).AddComponent<T>();
+
+        /// <summary>A screen-space canvas: its children's positions are screen pixels, local ones from the centre.</summary>
+        public static Transform Canvas() => Obj("Canvas", null, new Vector3(Screen.width / 2, Screen.height / 2, 0)).transform;
+
+        public static Text Label(string name, Transform parent, string text = "")
+        {
+            var label = Obj<Text>(name, parent);
+            label.text = text;
+            return label;
+        }
+
+        /// <summary>A button whose onClick calls the handler its name stands for.</summary>
+        public static Button Btn(string name, Transform parent, params Action[] onClick)
+        {
+            var button = Obj<Button>(name, parent);
+            foreach (var handler in onClick) button.onClick.AddListener(handler);
+            return button;
+        }
+
+        /// <summary>The camera that renders the scene and takes presses on colliders.</summary>
+        public static Camera MainCamera(string name, Vector3 position, Vector3 lookAt)
+        {
+            var cam = Obj<Camera>(name, null, position);
+            cam.gameObject.tag = "MainCamera";
+            cam.transform.LookAt(lookAt);
+            return cam;
+        }
+
+        /// <summary>A sound on its own object, as an AudioSource a script is handed.</summary>
+        public static AudioSource Sound(string name, Transform parent = null) => Obj<AudioSource>(name, parent);
+
+        /// <summary>A blank prefab: an inactive-in-scene template with a Rigidbody and a box collider.</summary>
+        public static GameObject BodyPrefab(string name, Vector3 size)
+        {
+            var go = new GameObject(name);
+            go.AddComponent<Rigidbody>();
+            go.AddComponent<BoxCollider>().size = size;
+            Engine.AddPrefab(name, go);
+            return go;
+        }
+    }
+}
