@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: plain physics. Rigidbodies integrate their velocity; colliders are
-// world-aligned boxes; overlapping pairs send trigger and collision messages. Nothing bounces.
+// world-aligned boxes; overlapping pairs send trigger and collision messages, and a moving body is
+// pushed out of a solid collider it overlaps. Nothing bounces.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -210,6 +211,36 @@ namespace UnityEngine
                 }
             contacts.Clear();
             contacts.UnionWith(now);
+            foreach (var (a, b) in now.Where(p => !p.Item1.isTrigger && !p.Item2.isTrigger))
+            {
+                Separate(a, b);
+                Separate(b, a);
+            }
+        }
+
+        /// <summary>
+        /// Pushes a moving body's collider out of a solid one along the axis of least overlap and
+        /// stops its motion into it; nothing bounces.
+        /// </summary>
+        static void Separate(Collider a, Collider b)
+        {
+            Rigidbody rb = a.attachedRigidbody;
+            if (rb == null || rb.isKinematic || rb == b.attachedRigidbody) return;
+            Bounds ba = a.bounds, bb = b.bounds;
+            int axis = -1;
+            float best = float.MaxValue, push = 0;
+            for (int k = 0; k < 3; k++)
+            {
+                float up = bb.max[k] - ba.min[k], down = ba.max[k] - bb.min[k];
+                if (up <= 0 || down <= 0) return;
+                float least = Math.Min(up, down);
+                if (least < best) { best = least; axis = k; push = up < down ? up : -down; }
+            }
+            Vector3 move = Vector3.zero;
+            move[axis] = push;
+            rb.position += move;
+            Vector3 v = rb.velocity;
+            if (v[axis] * push < 0) { v[axis] = 0; rb.velocity = v; }
         }
 
         static void Send(Collider to, string message, object arg)
