@@ -2,6 +2,7 @@
 // scene, loads the first scene, feeds the input steps it is given, plays frames and prints what a
 // player would see.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -15,6 +16,9 @@ namespace Play
     {
         /// <summary>Seconds played after the last step.</summary>
         public const float TailSeconds = 3f;
+
+        /// <summary>Lines a scene adds to the printed screen, by scene name: what its objects show that no Text says.</summary>
+        public static readonly Dictionary<string, Func<IEnumerable<string>>> Views = new Dictionary<string, Func<IEnumerable<string>>>();
 
         public static int Main(string[] args)
         {
@@ -160,6 +164,8 @@ namespace Play
             foreach (var go in Engine.Objects.Where(o => o.activeInHierarchy))
                 foreach (var text in go.GetComponents<Text>().Where(t => t.enabled))
                     Engine.Print($"   text {go.name}: \"{text.text}\"");
+            if (Views.TryGetValue(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name, out var view))
+                foreach (string line in view()) Engine.Print("   " + line);
             foreach (string file in Directory.GetFiles(Engine.DataPath).OrderBy(f => f))
                 Engine.Print($"   file {Path.GetFileName(file)}: {File.ReadAllText(file)}");
         }
