@@ -37,6 +37,7 @@ namespace UnityEngine
         Dictionary<AvatarIKGoal, Quaternion> ikRotations = new Dictionary<AvatarIKGoal, Quaternion>();
         Dictionary<AvatarIKGoal, float> ikWeights = new Dictionary<AvatarIKGoal, float>();
         float stateLeft;
+        bool entered;
 
         /// <summary>The state playing now: a trigger's name, or "Entry".</summary>
         public string state { get; private set; } = "Entry";
@@ -81,11 +82,18 @@ namespace UnityEngine
 
         internal void Advance(float dt)
         {
+            // The first update enters the entry state, as Unity's does, and tells its behaviours.
+            if (!entered) { entered = true; EnterEntry(); }
             if (state == "Entry") return;
             stateLeft -= dt * speed;
             if (stateLeft > 0) return;
             state = "Entry";
-            foreach (var b in behaviours.ToList()) b.OnStateEnter(this, new AnimatorStateInfo { state = state }, 0);
+            EnterEntry();
+        }
+
+        void EnterEntry()
+        {
+            foreach (var b in behaviours.ToList()) b.OnStateEnter(this, new AnimatorStateInfo { state = "Entry" }, 0);
         }
     }
 
