@@ -1131,6 +1131,11 @@ public class UIControl : MonoBehaviour
         {
             StopCoroutine(PowerC);
         }
+        // The swing starts with the first showing; a resume brings the bar back to it.
+        if (!isShowingPowerScroll)
+        {
+            StartCoroutine(randomPowerValue());
+        }
         PowerC = StartCoroutine(showPowerScrollC());
         LeftScrollHide();
         RightScrollHide();
@@ -1224,6 +1229,10 @@ public class UIControl : MonoBehaviour
         {
             // The arrow is repositioned only after the overlay is gone.
             rotateArrow.positionChange();
+            showShootButton();
+            LeftScrollStart();
+            RightScrollStart();
+            StartCoroutine(showTimeOut());
         }
     }
 
