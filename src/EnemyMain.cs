@@ -53,6 +53,9 @@ public class EnemyMain : MonoBehaviour {
     /// Only BoxColliders count. Disabling the one that hit makes each punch register once.
     /// </summary>
     void OnTriggerEnter (Collider other) {
+        if (isDeath) {
+            return;
+        }
         if (other.GetType () != typeof (BoxCollider)) {
             return;
         }

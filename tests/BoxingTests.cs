@@ -222,6 +222,8 @@ public class BoxingTests
         run.Steps("wait 4");
         Assert.Equal("+15", Run.Get<Text>("PlusMoney").text);
         Assert.Equal("20", run.Read("mv"));
+        run.Steps("tap 1400 500; wait 0.05");
+        Assert.Equal("20", run.Read("mv"));
         Assert.Equal(Play.Scenes.Boxing, Run.Scene);
         run.Steps("wait 0.5");
         Assert.Equal(Play.Scenes.Menu, Run.Scene);
