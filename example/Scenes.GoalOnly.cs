@@ -73,11 +73,7 @@ namespace Play
             var keeper = goalie.AddComponent<GoalTenderController>();
 
             Transform canvas = Canvas();
-            Transform savers = Obj("ButtonsSaver", canvas).transform;
-            Btn("SaveLeftTop", savers, keeper.saveLeftTop);
-            Btn("SaveLeftBot", savers, keeper.saveLeftBot);
-            Btn("SaveRightTop", savers, keeper.saveRightTop);
-            Btn("SaveRightBot", savers, keeper.saveRightBot);
+            SaveButtons(canvas, keeper);
 
             var ui = Obj<UIControl>("UIControl");
             cpu.ui = ui;

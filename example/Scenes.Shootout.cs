@@ -93,11 +93,7 @@ namespace Play
             cam.gameObject.AddComponent<GoalCameraRotation>();
 
             Transform canvas = ShootoutUI();
-            Transform savers = Obj("ButtonsSaver", canvas).transform;
-            Btn("SaveLeftTop", savers, keeper.saveLeftTop);
-            Btn("SaveLeftBot", savers, keeper.saveLeftBot);
-            Btn("SaveRightTop", savers, keeper.saveRightTop);
-            Btn("SaveRightBot", savers, keeper.saveRightBot);
+            SaveButtons(canvas, keeper);
         }
 
         /// <summary>Goal2, its trigger box with the win and lose sounds, and the frame's crossbar.</summary>

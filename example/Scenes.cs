@@ -39,6 +39,16 @@ namespace Play
             return button;
         }
 
+        /// <summary>The goalie's four save buttons under "ButtonsSaver", each wired to its save.</summary>
+        public static void SaveButtons(Transform canvas, GoalTenderController keeper)
+        {
+            Transform savers = Obj("ButtonsSaver", canvas).transform;
+            Btn("SaveLeftTop", savers, keeper.saveLeftTop);
+            Btn("SaveLeftBot", savers, keeper.saveLeftBot);
+            Btn("SaveRightTop", savers, keeper.saveRightTop);
+            Btn("SaveRightBot", savers, keeper.saveRightBot);
+        }
+
         /// <summary>The camera that renders the scene and takes presses on colliders.</summary>
         public static Camera MainCamera(string name, Vector3 position, Vector3 lookAt)
         {
