@@ -67,7 +67,6 @@ namespace UnityEngine
             stateLeft = StateLength;
             Engine.Print($"animator {gameObject.name}: {name}");
         }
-        public void ResetTrigger(string name) { }
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool b) && b;
         public void Play(string name) => SetTrigger(name);
@@ -148,10 +147,9 @@ namespace UnityEngine
         public bool enabled { get; set; }
         public WrapMode wrapMode { get; set; }
         public float length => clip.length;
-        public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
     }
 
-    public class Animation : Behaviour, IEnumerable
+    public class Animation : Behaviour
     {
         List<AnimationState> states = new List<AnimationState>();
         public WrapMode wrapMode { get; set; }
@@ -166,7 +164,6 @@ namespace UnityEngine
         }
 
         public AnimationState this[string name] => states.FirstOrDefault(s => s.name == name);
-        public IEnumerator GetEnumerator() => states.ToList().GetEnumerator();
 
         public void AddClip(AnimationClip clip, string name)
         {
@@ -186,9 +183,6 @@ namespace UnityEngine
             return true;
         }
 
-        public bool IsPlaying(string name) => this[name]?.enabled ?? false;
-        public void Stop() { foreach (var s in states) { s.enabled = false; s.time = 0; } }
-        public void Stop(string name) { var s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
 
         internal void Advance(float dt)
         {

@@ -27,7 +27,6 @@ namespace UnityEngine
         public Vector3 centerOfMass { get; set; }
         public float mass { get; set; } = 1;
         public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
         public RigidbodyConstraints constraints { get; set; }
@@ -40,7 +39,6 @@ namespace UnityEngine
         public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => AddTorque(rotation * torque, mode);
         public void AddForce(Vector3 force, ForceMode mode) => pendingVelocity += Change(force, mode);
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => pendingAngular += Change(torque, mode);
-        public void MovePosition(Vector3 p) => position = p;
 
         Vector3 Change(Vector3 f, ForceMode mode)
         {
@@ -63,7 +61,7 @@ namespace UnityEngine
             if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
             if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
             if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
-            Vector3 w = Vector3.ClampMagnitude((angularVelocity + pendingAngular) * Mathf.Clamp01(1 - angularDrag * dt), maxAngularVelocity);
+            Vector3 w = Vector3.ClampMagnitude((angularVelocity + pendingAngular) * Mathf.Clamp01(1 - 0.05f * dt), maxAngularVelocity);
             if ((constraints & RigidbodyConstraints.FreezeRotationX) != 0) w.x = 0;
             if ((constraints & RigidbodyConstraints.FreezeRotationY) != 0) w.y = 0;
             if ((constraints & RigidbodyConstraints.FreezeRotationZ) != 0) w.z = 0;
@@ -135,8 +133,6 @@ namespace UnityEngine
         internal override Vector3 LocalCenter => center;
     }
 
-    public class CapsuleCollider : Collider { }
-
     public class MeshCollider : Collider
     {
         public bool convex { get; set; }
@@ -147,24 +143,19 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
-        public Vector3 relativeVelocity { get; internal set; }
     }
 
     public struct Ray
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float d) => origin + direction * d;
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
         public Transform transform => collider.transform;
-        public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -198,9 +189,8 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Vector3 rel = (a.attachedRigidbody?.velocity ?? Vector3.zero) - (b.attachedRigidbody?.velocity ?? Vector3.zero);
-                    Send(a, "OnCollisionEnter", new Collision { collider = b, relativeVelocity = rel });
-                    Send(b, "OnCollisionEnter", new Collision { collider = a, relativeVelocity = -rel });
+                    Send(a, "OnCollisionEnter", new Collision { collider = b });
+                    Send(b, "OnCollisionEnter", new Collision { collider = a });
                 }
             }
             foreach (var (a, b) in contacts.Where(p => !now.Contains(p)).ToList())
@@ -281,7 +271,7 @@ namespace UnityEngine
                 if (miss) continue;
                 best = tmin;
                 found = true;
-                hit = new RaycastHit { collider = c, distance = tmin, point = origin + d * tmin, normal = normal };
+                hit = new RaycastHit { collider = c, normal = normal };
             }
             return found;
         }

@@ -15,8 +15,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time => (float)Engine.time;
         public static float timeScale { get => timeScaleField; set => timeScaleField = Math.Max(0, value); }
-        public static float unscaledDeltaTime => Engine.FrameTime;
-        public static int frameCount => Engine.frame;
     }
 
     public static class Screen
@@ -35,7 +33,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         static bool mouseHeld, mouseDown, mouseUp;
         public static Vector3 mousePosition { get; private set; }
 
@@ -44,7 +42,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
 
         /// <summary>Host side: presses the (left) mouse button or a finger at a screen point.</summary>
         public static void Press(float x, float y) { mousePosition = new Vector3(x, y, 0); mouseHeld = mouseDown = true; }
@@ -61,11 +58,11 @@ namespace UnityEngine
         /// <summary>Host side: lets go of a key; OnGUI gets a KeyUp event.</summary>
         public static void KeyUp(KeyCode key)
         {
-            if (held.Remove(key)) up.Add(key);
+            held.Remove(key);
             Engine.guiEvents.Add(new Event { type = EventType.KeyUp, keyCode = key });
         }
 
-        internal static void EndFrame() { down.Clear(); up.Clear(); mouseDown = mouseUp = false; }
+        internal static void EndFrame() { down.Clear(); mouseDown = mouseUp = false; }
         internal static void Reset() { EndFrame(); held.Clear(); mouseHeld = false; mousePosition = Vector3.zero; }
     }
 
@@ -114,7 +111,6 @@ namespace UnityEngine
             isPlaying = true;
             Engine.Print($"sound: {gameObject.name}{(clip != null ? " " + clip.name : "")} (volume {volume:F2})");
         }
-        public void Stop() => isPlaying = false;
     }
 
     public class Shader : Object
@@ -148,13 +144,12 @@ namespace UnityEngine
     {
         Material materialField;
         public bool enabled { get; set; } = true;
-        /// <summary>This renderer's own material: made on first use from the shared one.</summary>
+        /// <summary>This renderer's own material: a blank one made on first use unless one was set.</summary>
         public Material material
         {
-            get => materialField ??= sharedMaterial != null ? new Material(sharedMaterial) : new Material((Shader)null);
+            get => materialField ??= new Material((Shader)null);
             set => materialField = value;
         }
-        public Material sharedMaterial { get; set; }
         internal override Object CopyObject()
         {
             var r = (Renderer)base.CopyObject();
@@ -185,6 +180,5 @@ namespace UnityEngine
     {
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; Engine.Print("particles: " + gameObject.name); }
-        public void Stop() => isPlaying = false;
     }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine.Events
     {
         readonly List<Action> listeners = new List<Action>();
         public void AddListener(Action call) => listeners.Add(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
     }
 }
@@ -25,13 +24,9 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
     }
 
-    public class Image : Graphic
-    {
-        public float fillAmount { get; set; } = 1;
-    }
+    public class Image : Graphic { }
 
     public class RawImage : Graphic
     {

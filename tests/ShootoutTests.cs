@@ -43,6 +43,7 @@ public class ShootoutTests
     public void StickDribblesAlongZAndFlipsSidesWithSkaterAndPuckFollowing()
     {
         using var run = new Run(Shootout);
+        UnityEngine.Random.InitState(3);
         var dr = Run.Get<DrBMain>("hockeystick");
         var z = new List<float>();
         int flips = 0;
