@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine: the Animator (parameters, a triggered state that returns to the
-// entry state, IK goals recorded) and legacy Animation (named clips whose localScale curves apply).
+// entry state, IK goals recorded; as its clips would move colliders, the poses a scene gives its
+// states put bodies in play or out of it while those states play; a held state has no way out) and
+// legacy Animation (named clips whose localScale curves apply).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,6 +38,8 @@ namespace UnityEngine
         Dictionary<AvatarIKGoal, Vector3> ikPositions = new Dictionary<AvatarIKGoal, Vector3>();
         Dictionary<AvatarIKGoal, Quaternion> ikRotations = new Dictionary<AvatarIKGoal, Quaternion>();
         Dictionary<AvatarIKGoal, float> ikWeights = new Dictionary<AvatarIKGoal, float>();
+        List<(string state, Collider body, bool inPlay)> poses = new List<(string, Collider, bool)>();
+        HashSet<string> held = new HashSet<string>();
         float stateLeft;
         bool entered;
 
@@ -60,8 +64,23 @@ namespace UnityEngine
         /// <summary>Host side: gives the entry state a behaviour, as a scene's controller does.</summary>
         public void AddBehaviour(StateMachineBehaviour b) => behaviours.Add(b);
 
+        /// <summary>
+        /// Host side: a state's pose, as its clip would move a collider. A body given in play stands
+        /// in play only while one of its states plays; one given out of play leaves play while one
+        /// of its states plays.
+        /// </summary>
+        public void AddPose(string state, Collider body, bool inPlay = true)
+        {
+            poses.Add((state, body, inPlay));
+            Pose();
+        }
+
+        /// <summary>Host side: a state with no way out, as a controller's death: once it plays, triggers change nothing.</summary>
+        public void Hold(string state) => held.Add(state);
+
         public void SetTrigger(string name)
         {
+            if (held.Contains(state)) return;
             triggers.Add(name);
             state = name;
             stateLeft = StateLength;
@@ -83,11 +102,22 @@ namespace UnityEngine
         {
             // The first update enters the entry state, as Unity's does, and tells its behaviours.
             if (!entered) { entered = true; EnterEntry(); }
-            if (state == "Entry") return;
-            stateLeft -= dt * speed;
-            if (stateLeft > 0) return;
-            state = "Entry";
-            EnterEntry();
+            if (state != "Entry" && !held.Contains(state))
+            {
+                stateLeft -= dt * speed;
+                if (stateLeft <= 0)
+                {
+                    state = "Entry";
+                    EnterEntry();
+                }
+            }
+            Pose();
+        }
+
+        void Pose()
+        {
+            foreach (var group in poses.GroupBy(p => p.body))
+                group.Key.outOfPlay = group.Any(p => p.state == state) != group.First().inPlay;
         }
 
         void EnterEntry()

@@ -84,6 +84,8 @@ namespace UnityEngine
 
     public class Collider : Component
     {
+        /// <summary>Set while an animator's pose takes this body out of play.</summary>
+        internal bool outOfPlay;
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
         public Rigidbody attachedRigidbody
@@ -164,7 +166,7 @@ namespace UnityEngine
         internal static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
         static List<Collider> Live() =>
-            Engine.components.OfType<Collider>().Where(c => !c.destroyed && c.enabled && c.gameObject.activeInHierarchy).ToList();
+            Engine.components.OfType<Collider>().Where(c => !c.destroyed && c.enabled && !c.outOfPlay && c.gameObject.activeInHierarchy).ToList();
 
         internal static void Simulate(float dt)
         {
