@@ -139,9 +139,9 @@ public class MenuCamera : MonoBehaviour
 			if(!blockButton){
 				
 				// Accepts presses only within about 10 degrees of 0, 90, 180 or 270. eulerAngles.y
-				// is never negative, so the -10 bound adds nothing and near-360 angles do not
-				// count.
-				if(moving&(arena_transform.eulerAngles.y<280&arena_transform.eulerAngles.y>260||arena_transform.eulerAngles.y<10&arena_transform.eulerAngles.y>-10||arena_transform.eulerAngles.y>80&arena_transform.eulerAngles.y<100||arena_transform.eulerAngles.y<190&arena_transform.eulerAngles.y>170)){
+				// is never negative, so the front is taken on both sides of 0 as below 10 or above
+				// 350.
+				if(moving&(arena_transform.eulerAngles.y<280&arena_transform.eulerAngles.y>260||(arena_transform.eulerAngles.y<10||arena_transform.eulerAngles.y>350)||arena_transform.eulerAngles.y>80&arena_transform.eulerAngles.y<100||arena_transform.eulerAngles.y<190&arena_transform.eulerAngles.y>170)){
 					
 					go=hit.transform.gameObject;
 					

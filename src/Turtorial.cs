@@ -92,28 +92,28 @@ public class Turtorial : MonoBehaviour {
 		StartCoroutine (showRawSimpleC("Start_bullit_goalonly_1"));
 	}
 	public void loadLvlGoal_2(){
-		StartCoroutine (showRawSimpleC("Start_dribling_point_main_shoot_2"));
+		StartCoroutine (showRawSimpleC("Start_bullit_goalonly_2"));
 	}
 	public void loadLvlGoal_3(){
-		StartCoroutine (showRawSimpleC("Start_dribling_point_main_shoot_3"));
+		StartCoroutine (showRawSimpleC("Start_bullit_goalonly_3"));
 	}
 	public void loadLvlGoal_4(){
-		StartCoroutine (showRawSimpleC("Start_dribling_point_main_shoot_4"));
+		StartCoroutine (showRawSimpleC("Start_bullit_goalonly_4"));
 	}
 	public void loadLvlGoal_5(){
-		StartCoroutine (showRawSimpleC("Start_dribling_point_main_shoot_5"));
+		StartCoroutine (showRawSimpleC("Start_bullit_goalonly_5"));
 	}
 	public void loadLvlGoal_6(){
-		StartCoroutine (showRawSimpleC("Start_dribling_point_main_shoot_6"));
+		StartCoroutine (showRawSimpleC("Start_bullit_goalonly_6"));
 	}
 	public void loadLvlGoal_7(){
-		StartCoroutine (showRawSimpleC("Start_dribling_point_main_shoot_7"));
+		StartCoroutine (showRawSimpleC("Start_bullit_goalonly_7"));
 	}
 	public void loadLvlGoal_8(){
-		StartCoroutine (showRawSimpleC("Start_dribling_point_main_shoot_8"));
+		StartCoroutine (showRawSimpleC("Start_bullit_goalonly_8"));
 	}
 	public void loadLvlGoal_9(){
-		StartCoroutine (showRawSimpleC("Start_dribling_point_main_shoot_9"));
+		StartCoroutine (showRawSimpleC("Start_bullit_goalonly_9"));
 	}
 	public void startBullit(){
 		StartCoroutine (showRawSimpleC("Start_bullit_main"));

@@ -25,10 +25,9 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Plus = 43, Minus = 45,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        None = 0, Plus = 43, Minus = 45,
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        KeypadMinus = 269, KeypadPlus = 270, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276
+        KeypadMinus = 269, KeypadPlus = 270, UpArrow = 273, DownArrow = 274
     }
 
     public static class Input
@@ -66,7 +65,7 @@ namespace UnityEngine
         internal static void Reset() { EndFrame(); held.Clear(); mouseHeld = false; mousePosition = Vector3.zero; }
     }
 
-    public enum EventType { KeyDown, KeyUp, Repaint, Layout }
+    public enum EventType { KeyDown, KeyUp, Repaint }
 
     public class Event
     {

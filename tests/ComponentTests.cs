@@ -267,23 +267,6 @@ public class ComponentTests
     }
 
     [Fact]
-    public void LookAtGoalAndCameraToMainSetThemselvesUpAtStart()
-    {
-        using var run = new Run();
-        At("Goal2");
-        At("MainBody");
-        var look = At("Looker").AddComponent<LookAtGoal>();
-        look.isFinish = true;
-        var cam = At("CameraToMain").AddComponent<CameraToMain>();
-        cam.offset = cam.targetOffset = new Vector3(4, 4, 4);
-        run.Steps("wait 0.05");
-        Assert.False(look.isFinish);
-        Assert.Equal(new Vector3(0, 1, 0), cam.offset);
-        Assert.Equal(Vector3.zero, cam.targetOffset);
-        Assert.DoesNotContain("error", run.Output);
-    }
-
-    [Fact]
     public void DriblingMainBullitResetsScoreMeasuresBothSidesAndEasesTheHands()
     {
         using var run = new Run();

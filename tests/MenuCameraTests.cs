@@ -40,6 +40,7 @@ public class MenuCameraTests
     [InlineData("wait 2.5; tap 100 100", false)]
     [InlineData("wait 2.5; swipe 1440 540 960 540", false)]
     [InlineData("wait 2.5; swipe 1720 540 960 540", true)]
+    [InlineData("wait 2.5; swipe 720 200 960 200; wait 1.5; click startQuad", true)]
     public void OnlyATapOnTheQuadAfterTheCoverAndNearAQuarterTurnStarts(string steps, bool starts)
     {
         using var run = new Run(Play.Scenes.Menu3D);

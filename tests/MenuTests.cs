@@ -66,6 +66,7 @@ public class MenuTests
         Assert.True(Run.Find("buttonPlay").transform.position.y > 1080);
         Assert.InRange(Run.Find("Game_2_Button").transform.position.y, 0.5f * 1080, 0.5f * 1080 + 20);
         Assert.InRange(Run.Find("buttonBack").transform.position.x, 0.1f * 1920 - 20, 0.1f * 1920 + 1);
+        Assert.InRange(Run.Find("Game_1_Score").transform.position.y, 0.82f * 1080 - 10, 0.82f * 1080);
 
         run.Steps("click backButton; click buttonBack; wait 3");
         Assert.True(Run.Find("Game_2_Button").transform.position.y > 1080);
@@ -100,9 +101,9 @@ public class MenuTests
     public void GoalGridAndMarketButtons()
     {
         using var run = new Run(Play.Scenes.Menu);
-        run.Steps("wait 3; click buttonLike; click buttonJellyMarket; click buttonPlay; wait 3; click Game_4_Button; wait 3; click LvlGoal_1; wait 1.1");
+        run.Steps("wait 3; click buttonLike; click buttonJellyMarket; click buttonPlay; wait 3; click Game_4_Button; wait 3; click LvlGoal_5; wait 1.1");
         Assert.Contains("open URL: market://details?id=com.telvalia.hockeygames", run.Output);
         Assert.Contains("open URL: market://details?id=com.telvalia.jellysmart", run.Output);
-        Assert.Contains("scene loaded: Start_bullit_goalonly_1", run.Output);
+        Assert.Contains("scene loaded: Start_bullit_goalonly_5", run.Output);
     }
 }
