@@ -35,6 +35,11 @@ public class GoalTrigger : MonoBehaviour
             else
             {
                 win.Play();
+                // A goal in a shooting level brings in the next-level button.
+                if (SceneManager.GetActiveScene().name.Contains("shoot"))
+                {
+                    GameObject.Find("UIControl_Object").GetComponent<UIControl>().showNextLevelButton();
+                }
             }
 
             Debug.Log("GOAL1111111111111");

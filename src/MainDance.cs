@@ -23,8 +23,9 @@ public class MainDance : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// The step is per frame, so the speed depends on frame rate.
-		mainTransform.Translate(0,0,speed);
+		// The step is per frame, so the speed depends on frame rate; it is scaled by
+		// Time.timeScale, so a pause holds the skater.
+		mainTransform.Translate(0,0,speed*Time.timeScale);
 	}
 
 	/// <summary>

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The aiming arrow of the shooting levels, on "Arrow". A click on it takes the shot, unless the
-/// shot timer has run out; positionChange puts it at the puck, pointing at the goal.
+/// The aiming arrow of the shooting levels, on "Arrow". A click on it stops the shot timer and the
+/// power bar, unless the timer has run out; positionChange puts it at the puck, pointing at the
+/// goal.
 /// </summary>
 public class RotateArrow : MonoBehaviour
 {
@@ -17,12 +18,19 @@ public class RotateArrow : MonoBehaviour
 
     void OnMouseDown()
     {
+        click();
+    }
+
+    /// <summary>The arrow's click; false, and nothing done, once the shot timer has run out.</summary>
+    public bool click()
+    {
         if (ui.stopReact)
         {
-            return;
+            return false;
         }
         alreadyClick = true;
         ui.shoot = true;
+        return true;
     }
 
     public void positionChange()

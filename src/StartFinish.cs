@@ -147,7 +147,13 @@ public class StartFinish : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// No shot is taken once the shot timer has run out; a shot taken stops the timer as a click
+    /// on the arrow does.
+    /// </summary>
     public void shot() {
-        StartCoroutine(shotCorut());
+        if (GameObject.Find("Arrow").GetComponent<RotateArrow>().click()) {
+            StartCoroutine(shotCorut());
+        }
     }
 }

@@ -1229,6 +1229,7 @@ public class UIControl : MonoBehaviour
         {
             // The arrow is repositioned only after the overlay is gone.
             rotateArrow.positionChange();
+            showPauseButton();
             showShootButton();
             LeftScrollStart();
             RightScrollStart();

@@ -63,8 +63,10 @@ public class ShootingTests
         Assert.True(LocalX("LeftScroll") < -1900 && LocalX("RightScroll") > 1900);
         Assert.True(Run.Find("PauseButton").transform.position.y > 1.4f * 1080);
 
-        run.Steps("click Arrow");
+        run.Steps("click Arrow; click Shot_UI; wait 3");
         Assert.False(Run.Get<RotateArrow>("Arrow").alreadyClick);
+        Assert.NotNull(Run.Find("puck").transform.parent);
+        Assert.DoesNotContain("sound: GoalTrigger", run.Output);
         run.Steps("click ContinueButton; wait 0.6");
         Assert.Equal(2, Regex.Matches(run.Output, "scene loaded: " + Level3).Count);
     }
@@ -200,6 +202,27 @@ public class ShootingTests
         if (power) AssertSwings(run);
     }
 
+    [Fact]
+    public void APauseHoldsTheSkaterAndAGoalStopsTheTimerAndBringsInTheNextLevel()
+    {
+        using var run = new Run("Start_dribling_point_main_shoot_1");
+        run.Steps("wait 1.6; click PauseButton");
+        float skater = Run.Find("MainBody").transform.position.z;
+        run.Steps("wait 4");
+        Assert.Equal(skater, Run.Find("MainBody").transform.position.z);
+        run.Steps("click ResumeButton; wait 3");
+        Assert.True(X("NextLevelButton") > 1920);
+        run.Steps("click Shot_UI; wait 6");
+        Assert.Contains("sound: GoalTrigger win", run.Output);
+        Assert.InRange(X("NextLevelButton"), 1200, 1201);
+        string stopped = Lifes;
+        run.Steps("wait 10");
+        Assert.Equal(stopped, Lifes);
+        Assert.False(Ui.stopReact);
+        Assert.True(LocalX("MenuButton") > 1900 && LocalX("ContinueButton") < -1900, "no time-out panel");
+        Assert.Equal(972, Run.Find("PauseButton").transform.position.y, 0);
+    }
+
     [Theory]
     [InlineData(3, null, null, "3", "Start_dribling_point_main_shoot_4", false)]
     [InlineData(3, "5", "3", "5", "Start_dribling_point_main_shoot_4", true)]
@@ -210,7 +233,7 @@ public class ShootingTests
         if (saved != null) run.File("dll", saved);
         if (adcount != null) run.File("adcount", adcount);
         run.Load("Start_dribling_point_main_shoot_" + level);
-        run.Steps("wait 1.2; click NextLevelButton; wait 0.6");
+        run.Steps("wait 2.4; click Shot_UI; wait 4.5; click NextLevelButton; wait 0.6");
         Assert.Equal(stored, run.Read("dll"));
         Assert.Equal(next, Run.Scene);
         Assert.Equal(ad, run.Output.Contains("ad shown: reward video"));
