@@ -120,7 +120,36 @@ namespace Play
             Engine.Step();
         }
 
-        /// <summary>Invokes the object's Button.onClick as a tap on it would, or presses on its collider.</summary>
+        /// <summary>
+        /// Where a player sees the object, in screen pixels: a canvas child where it stands, any
+        /// other object where the camera shows its collider. Null when that is off the screen, or a
+        /// scale from the object up to the root is zero.
+        /// </summary>
+        static Vector2? OnScreen(GameObject go)
+        {
+            Transform root = go.transform;
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                if (t.localScale.x == 0 || t.localScale.y == 0) return null;
+                root = t;
+            }
+            Vector3 p = go.transform.position;
+            if (root.name != "Canvas")
+            {
+                Collider collider = go.GetComponent<Collider>();
+                Camera cam = Camera.main;
+                if (collider == null || cam == null) return null;
+                Vector3 local = cam.transform.InverseTransformPoint(collider.bounds.center);
+                if (local.z <= 0) return null;
+                float tan = Mathf.Tan(cam.fieldOfView * Mathf.Deg2Rad / 2);
+                p.x = (local.x / local.z / (tan * Screen.width / Screen.height) + 1) / 2 * Screen.width;
+                p.y = (local.y / local.z / tan + 1) / 2 * Screen.height;
+            }
+            if (p.x < 0 || p.x > Screen.width || p.y < 0 || p.y > Screen.height) return null;
+            return new Vector2(p.x, p.y);
+        }
+
+        /// <summary>Invokes the object's Button.onClick as a tap on it would, or taps its collider; only on the screen.</summary>
         static bool Click(string name)
         {
             GameObject go = GameObject.Find(name);
@@ -130,6 +159,17 @@ namespace Play
                 return true;
             }
             Button button = go.GetComponent<Button>();
+            if (button == null && go.GetComponent<Collider>() == null)
+            {
+                Engine.Print($"click {name}: nothing to click");
+                return true;
+            }
+            Vector2? at = OnScreen(go);
+            if (at == null)
+            {
+                Engine.Print($"click {name}: off screen");
+                return true;
+            }
             if (button != null)
             {
                 if (button.enabled && button.interactable)
@@ -141,27 +181,16 @@ namespace Play
                 Engine.Step();
                 return true;
             }
-            Collider collider = go.GetComponent<Collider>();
-            Camera cam = Camera.main;
-            if (collider == null || cam == null)
-            {
-                Engine.Print($"click {name}: nothing to click");
-                return true;
-            }
-            Vector3 local = cam.transform.InverseTransformPoint(collider.bounds.center);
-            float tan = Mathf.Tan(cam.fieldOfView * Mathf.Deg2Rad / 2);
-            float x = (local.x / local.z / (tan * Screen.width / Screen.height) + 1) / 2 * Screen.width;
-            float y = (local.y / local.z / tan + 1) / 2 * Screen.height;
-            Engine.Print($"click {name} at ({x:F0}, {y:F0})");
-            Tap(x, y);
+            Engine.Print($"click {name} at ({at.Value.x:F0}, {at.Value.y:F0})");
+            Tap(at.Value.x, at.Value.y);
             return true;
         }
 
-        /// <summary>Prints the screen: the scene, every active Text, and the saved files.</summary>
+        /// <summary>Prints the screen: the scene, every active Text on the screen, and the saved files.</summary>
         public static void Look()
         {
             Engine.Print("== screen: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-            foreach (var go in Engine.Objects.Where(o => o.activeInHierarchy))
+            foreach (var go in Engine.Objects.Where(o => o.activeInHierarchy && OnScreen(o) != null))
                 foreach (var text in go.GetComponents<Text>().Where(t => t.enabled))
                     Engine.Print($"   text {go.name}: \"{text.text}\"");
             if (Views.TryGetValue(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name, out var view))

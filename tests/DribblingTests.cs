@@ -216,7 +216,7 @@ public class DribblingTests
     {
         using var run = Dribble();
         if (count != null) run.File("adcount", count);
-        run.Steps("wait 2; click MenuButton; wait 0.4");
+        run.Steps("wait 2; click PauseButton; wait 0.2; click MenuButton; wait 0.4");
         Assert.Equal(Play.Scenes.Dribbling, Run.Scene);
         Assert.NotEqual(Vector3.zero, Run.Find("LoadLevel_1").transform.localScale);
         run.Steps("wait 0.2");

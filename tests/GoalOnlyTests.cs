@@ -80,7 +80,7 @@ public class GoalOnlyTests
     }
 
     [Theory]
-    [InlineData(1, 9.8f, "Start_bullit_goalonly_2")]
+    [InlineData(1, 10.8f, "Start_bullit_goalonly_2")]
     [InlineData(3, 12.1f, "Start_bullit_goalonly_3")]
     public void PopupGoesOnAfterAWinAndRetriesAfterALoss(int level, float shown, string next)
     {
@@ -119,7 +119,7 @@ public class GoalOnlyTests
     public void PauseLocksTheSaveButtonsAndResumeFreesThem()
     {
         using var run = new Run(Play.Scenes.GoalOnly + 1);
-        run.Steps("wait 0.1; click PauseButton; click SaveLeftTop; click ResumeButton; click SaveRightBot");
+        run.Steps("wait 0.6; click PauseButton; click SaveLeftTop; wait 0.6; click ResumeButton; click SaveRightBot");
         Assert.Contains("click SaveLeftTop: not interactable", run.Output);
         Assert.Equal(new[] { "butterfly" }, Run.Get<Animator>("Goalie").triggers);
     }

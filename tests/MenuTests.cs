@@ -26,8 +26,6 @@ public class MenuTests
         Assert.Equal(0.5f, Run.Get<AudioSource>("Camera").volume, 2);
         Assert.InRange(Run.Find("buttonPlay").transform.position.y, 0.7f * 1080 - 1, 0.7f * 1080 + 40);
         Assert.True(Run.Find("buttonLike").transform.position.y < 0, "rated: the like button stays hidden");
-        Assert.Equal("42", Run.Get<Text>("Game_1_Score").text);
-        Assert.Equal("7", Run.Get<Text>("Game_2_Score").text);
         Assert.Null(run.Read("bullitRound"));
         Assert.Null(run.Read("youScore"));
         Assert.Null(run.Read("cpuScore"));
@@ -40,6 +38,11 @@ public class MenuTests
         }
         Assert.False(Run.Get<Button>("Lvl_5").enabled);
         Assert.True(Run.Get<Image>("Image_5").enabled);
+        run.Steps("look");
+        Assert.DoesNotContain("text Game_1_Score", run.Output);
+        run.Steps("click buttonPlay; wait 3; look");
+        Assert.Contains("text Game_1_Score: \"42\"", run.Output);
+        Assert.Contains("text Game_2_Score: \"7\"", run.Output);
     }
 
     [Fact]
@@ -52,17 +55,19 @@ public class MenuTests
         run.Load(Play.Scenes.Menu);
         run.Steps("wait 5");
 
-        Assert.Equal("17", Run.Get<Text>("Game_1_Score").text);
-        Assert.Equal("0", Run.Get<Text>("Game_2_Score").text);
         Assert.InRange(Run.Find("buttonLike").transform.position.y, 0.3f * 1080 - 30, 0.3f * 1080 + 1);
         Assert.True(Run.Get<Button>("Lvl_9").enabled);
+        run.Steps("click buttonPlay; wait 3; look");
+        Assert.Contains("text Game_1_Score: \"17\"", run.Output);
+        Assert.Contains("text Game_2_Score: \"0\"", run.Output);
     }
 
     [Fact]
     public void NavigationOpensGridsAndLevelButtonsLoadTheirScenes()
     {
         using var run = new Run(Play.Scenes.Menu);
-        run.Steps("wait 3; click buttonPlay; wait 3");
+        run.Steps("wait 0.5; click Game_1_Button; wait 2.5; click buttonPlay; wait 3");
+        Assert.Contains("click Game_1_Button: off screen", run.Output);
         Assert.True(Run.Find("buttonPlay").transform.position.y > 1080);
         Assert.InRange(Run.Find("Game_2_Button").transform.position.y, 0.5f * 1080, 0.5f * 1080 + 20);
         Assert.InRange(Run.Find("buttonBack").transform.position.x, 0.1f * 1920 - 20, 0.1f * 1920 + 1);

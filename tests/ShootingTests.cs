@@ -38,9 +38,10 @@ public class ShootingTests
         Assert.InRange(arrow.position.z, 3.0f, 3.2f);
         Vector3 toGoal = (Run.Find("Goal2").transform.position - arrow.position).normalized;
         Assert.True(Vector3.Dot(arrow.forward, toGoal) > 0.9999f, "the arrow points at Goal2");
-        Assert.Equal("15.0", Lifes);
+        run.Steps("wait 0.1; look");
+        Assert.Contains("text Lifes: \"15.0\"", run.Output);
 
-        run.Steps("wait 2.5");
+        run.Steps("wait 2.4");
         Assert.InRange(X("ShootButton"), 0.89f * 1920, 0.89f * 1920 + 1);
         Assert.InRange(LocalX("LeftScroll"), -1920 / 3.5f - 1, -1920 / 3.5f);
         Assert.InRange(LocalX("RightScroll"), 1920 / 3.5f, 1920 / 3.5f + 1);
@@ -161,7 +162,7 @@ public class ShootingTests
     public void PuckInTheGoalSetsTheGoalOnceWithTheWinSound()
     {
         using var run = new Run(Level3);
-        run.Steps("wait 1.8; click Shot_UI; wait 2.4");
+        run.Steps("wait 3.5; click Shot_UI; wait 2.4");
         Assert.False(Run.Get<StaticValues>("StaticObject").goal);
         run.Steps("wait 0.7");
         Assert.True(Run.Get<StaticValues>("StaticObject").goal);
@@ -233,7 +234,7 @@ public class ShootingTests
         if (saved != null) run.File("dll", saved);
         if (adcount != null) run.File("adcount", adcount);
         run.Load("Start_dribling_point_main_shoot_" + level);
-        run.Steps("wait 2.4; click Shot_UI; wait 4.5; click NextLevelButton; wait 0.6");
+        run.Steps("wait 3.5; click Shot_UI; wait 4.5; click NextLevelButton; wait 0.6");
         Assert.Equal(stored, run.Read("dll"));
         Assert.Equal(next, Run.Scene);
         Assert.Equal(ad, run.Output.Contains("ad shown: reward video"));

@@ -223,13 +223,13 @@ public class ShootoutTests
     public void SaveButtonsTriggerTheirSavesAndAreOffWhilePaused()
     {
         using var run = new Run(ShootoutGoal);
-        run.Steps("wait 0.2; click SaveLeftTop; click SaveLeftBot; click SaveRightTop; click SaveRightBot");
+        run.Steps("wait 0.8; click SaveLeftTop; click SaveLeftBot; click SaveRightTop; click SaveRightBot");
         Assert.Equal(new[] { "midair_left_save", "down_left_save", "right_save", "butterfly" }, Run.Get<Animator>("goalie").triggers);
 
         run.Steps("click PauseButton; click SaveLeftTop");
         Assert.Contains("click SaveLeftTop: not interactable", run.Output);
         Assert.Equal(4, Run.Get<Animator>("goalie").triggers.Count);
-        run.Steps("click ResumeButton; click SaveRightBot");
+        run.Steps("wait 0.6; click ResumeButton; click SaveRightBot");
         Assert.Equal(5, Run.Get<Animator>("goalie").triggers.Count);
     }
 
@@ -250,7 +250,7 @@ public class ShootoutTests
         Assert.Equal(goal ? null : "1", run.Read("youScore"));
         Assert.Equal(goal ? "TRY AGAIN" : "NEXT ROUND", Any("NextRound").GetComponent<Text>().text);
         Assert.Equal(goal ? "YOU LOSE!" : "", Any("Message").GetComponent<Text>().text);
-        run.Steps("wait 3.1; click NextRound; wait 0.6");
+        run.Steps("wait 4.1; click NextRound; wait 0.6");
         Assert.Equal(Shootout, Run.Scene);
     }
 }

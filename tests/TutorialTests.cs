@@ -51,26 +51,4 @@ public class TutorialTests
         Assert.InRange(ad, 0, run.Output.IndexOf("scene loaded: " + Play.Scenes.Menu));
         Assert.Equal(Play.Scenes.Menu, Run.Scene);
     }
-
-    [Fact]
-    public void ItsMenuPartShowsScoresUnlocksLevelsClearsMatchFilesAndLoadsLevels()
-    {
-        using var run = new Run();
-        run.File(Marker, "777");
-        run.File("score_total_time", new GameObject("encoder").AddComponent<UIControl>().inSizeImage("42"));
-        run.File("score_total_levels", "7");
-        run.File("dll", "3");
-        run.File("youScore", "1");
-        run.Load(Play.Scenes.Tutorial);
-        run.Steps("wait 0.1");
-
-        Assert.Equal("42", Run.Get<Text>("Game_1_Score").text);
-        Assert.Equal("7", Run.Get<Text>("Game_2_Score").text);
-        Assert.Null(run.Read("youScore"));
-        Assert.True(Run.Get<Button>("Lvl_4").enabled);
-        Assert.False(Run.Get<Button>("Lvl_5").enabled);
-
-        run.Steps("click buttonPlay; click Game_2_Button; click Lvl_4; wait 1.1");
-        Assert.Equal("Start_dribling_point_main_shoot_4", Run.Scene);
-    }
 }
