@@ -9,8 +9,12 @@ namespace Play
     {
         public const string GoalOnly = "Start_bullit_goalonly_";
 
-        /// <summary>Targets on the goal line (z = 10; the mouth spans x -0.9..0.9, y 0..1.2): wide left, in, in, wide right.</summary>
-        static readonly Vector3[] GoalOnlyTargets = { new Vector3(-2.2f, 1, 10), new Vector3(-0.5f, 1, 10), new Vector3(0.5f, 1, 10), new Vector3(2.2f, 1, 10) };
+        /// <summary>
+        /// Targets on the goal line (z = 10; the mouth spans x -0.9..0.9, y 0..1.2; the goalie faces
+        /// -z, so its right is -x), each covered by one save: high right (right_save), low left
+        /// (down_left_save), high left (midair_left_save), low in the middle (butterfly).
+        /// </summary>
+        static readonly Vector3[] GoalOnlyTargets = { new Vector3(-0.5f, 1, 10), new Vector3(0.6f, 0.8f, 10), new Vector3(0.5f, 1, 10), new Vector3(-0.25f, 0.8f, 10) };
 
         static void RegisterGoalOnly()
         {
@@ -22,7 +26,7 @@ namespace Play
         }
 
         /// <summary>
-        /// Level 1 aims only wide of the posts; the others at all four targets, each shot sooner
+        /// Level 1 shoots at the first two targets; the others at all four, each shot sooner
         /// than the level before (level 9 picks its targets at random, as CPUGoalOnly does).
         /// </summary>
         public static void BuildGoalOnly(int level)
@@ -54,7 +58,7 @@ namespace Play
             cpu.time_p = new float[shots];
             for (int i = 0; i < shots; i++)
             {
-                cpu.p[i] = Obj("p" + (i + 1), null, GoalOnlyTargets[level == 1 ? i * 3 : i]).transform;
+                cpu.p[i] = Obj("p" + (i + 1), null, GoalOnlyTargets[i]).transform;
                 cpu.time_p[i] = 0.65f - 0.05f * level;
             }
             cpu.checkForWin = true;
@@ -69,7 +73,7 @@ namespace Play
                 goal.AddComponent<AudioSource>().clip = new AudioClip { name = clip };
 
             GameObject goalie = Obj("Goalie", null, new Vector3(0, 0, 9.6f));
-            goalie.AddComponent<Animator>();
+            SaveBodies(goalie.AddComponent<Animator>(), -Vector3.forward);
             var keeper = goalie.AddComponent<GoalTenderController>();
 
             Transform canvas = Canvas();

@@ -25,7 +25,7 @@ namespace Play
             Obj("idle_loser");
             Goal();
             GameObject goalie = Obj("goalie", null, new Vector3(-9.3f, 0, 0));
-            goalie.AddComponent<Animator>();
+            SaveBodies(goalie.AddComponent<Animator>(), Vector3.right);
             goalie.AddComponent<GoaltenderBehavior>();
 
             GameObject puck = Obj("puck", null, new Vector3(0, 0.05f, 0));
@@ -72,7 +72,7 @@ namespace Play
             Obj<BoxCollider>("HockeyArenaMobile", null, new Vector3(0, -0.5f, 0)).size = new Vector3(60, 1, 30);
             Goal();
             GameObject goalie = Obj("goalie", null, new Vector3(-9.3f, 0, 0));
-            goalie.AddComponent<Animator>();
+            SaveBodies(goalie.AddComponent<Animator>(), Vector3.right);
             GoalTenderController keeper = goalie.AddComponent<GoalTenderController>();
 
             GameObject shooter = Obj("shooter");
@@ -84,7 +84,8 @@ namespace Play
             puck.AddComponent<MeshCollider>().enabled = false;
             CpuPlayerLvl cpu = shooter.AddComponent<CpuPlayerLvl>();
             cpu.puck = puck;
-            cpu.target = Obj("target", null, new Vector3(-10, 0.8f, 0));
+            // High to the goalie's left (+z, as it faces +x): only midair_left_save covers it.
+            cpu.target = Obj("target", null, new Vector3(-10, 1, 0.6f));
             cpu.endPLayer = true;
 
             Camera cam = MainCamera("Camera", new Vector3(-13, 1.5f, 0), Vector3.zero);

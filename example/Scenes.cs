@@ -49,6 +49,33 @@ namespace Play
             Btn("SaveRightBot", savers, keeper.saveRightBot);
         }
 
+        /// <summary>
+        /// The goalie's body in each save, as the save's clip would move its colliders: for each save
+        /// state a solid box, in play only while that state plays, where the save's name puts it (the
+        /// goalie's own left or right as it faces the shooter, high or low; butterfly low in the
+        /// middle). Each stands 0.6 deep in front of the goalie's place, so a shot (about 0.3 a
+        /// physics step here) can neither pass it in one step nor be pushed out behind it, toward
+        /// the goal; it reaches below the ice and past the posts and bar. They hang on a fixed anchor
+        /// at the goalie's place facing the shooter, not on the goalie: GoalTenderController keeps
+        /// turning toward the first puck, which falls away after a save, and would swing them off
+        /// later shots.
+        /// </summary>
+        public static void SaveBodies(Animator goalie, Vector3 towardShooter)
+        {
+            Transform anchor = Obj("SaveBodies", null, goalie.transform.position).transform;
+            anchor.rotation = Quaternion.LookRotation(towardShooter);
+            // The anchor's +x is the goalie's right, its +z toward the shooter. A high save reaches
+            // from 0.3 to 1.5 up, a low one from below the ice to 0.5; a side's from 0.1 to 1.4 out
+            // of the middle, the butterfly 0.6 to either side.
+            foreach (var (state, x, width, low) in new[] { ("midair_left_save", -0.75f, 1.3f, false), ("right_save", 0.75f, 1.3f, false),
+                         ("down_left_save", -0.75f, 1.3f, true), ("butterfly", 0f, 1.2f, true) })
+            {
+                var body = Obj<BoxCollider>(state, anchor, new Vector3(x, low ? 0 : 0.9f, 0.3f));
+                body.size = new Vector3(width, low ? 1 : 1.2f, 0.6f);
+                goalie.AddPose(state, body);
+            }
+        }
+
         /// <summary>The camera that renders the scene and takes presses on colliders.</summary>
         public static Camera MainCamera(string name, Vector3 position, Vector3 lookAt)
         {

@@ -13,9 +13,22 @@ public class GoalOnlyTests
         .Select(o => { var v = o.GetComponent<Rigidbody>().velocity; var p = o.transform.position; return p.x + v.x / v.z * (10 - p.z); })
         .ToArray();
 
+    /// <summary>Plays the volley: as each shot's sound plays, presses that shot's save ("-" for none).</summary>
+    static void Keep(Run run, string saves)
+    {
+        string[] each = saves.Split(' ');
+        for (int shot = 0; shot < each.Length; )
+        {
+            run.Steps("wait 0.0167");
+            if (Count(run.Output, "sound: Shooter shot") <= shot) continue;
+            if (each[shot] != "-") run.Steps("click " + each[shot]);
+            shot++;
+        }
+    }
+
     [Theory]
-    [InlineData(2, 0.55f, new[] { -2.2f, -0.5f, 0.5f, 2.2f })]
-    [InlineData(9, 0.2f, new[] { 0.5f, 2.2f, -2.2f, 0.5f })]
+    [InlineData(2, 0.55f, new[] { -0.5f, 0.6f, 0.5f, -0.25f })]
+    [InlineData(9, 0.2f, new[] { 0.5f, -0.25f, -0.5f, 0.5f })]
     public void VolleyShootsEachTargetAfterItsDelayFromFreshPucks(int level, float delay, float[] aims)
     {
         using var run = new Run();
@@ -46,10 +59,13 @@ public class GoalOnlyTests
     }
 
     [Theory]
-    [InlineData(2, "5", "3", 5.1f, false, "5", "3")]
-    [InlineData(1, null, null, 2.65f, true, "20", "1")]
-    [InlineData(1, "5", "3", 2.65f, true, "25", "3")]
-    public void ResultComesFourSecondsAfterTheLastShotAndTheButtonThreeLater(int level, string mv, string dllg, float lastShot, bool win, string mvAfter, string dllgAfter)
+    [InlineData(2, "- - - -", "5", "3", false, "5", "3")]
+    [InlineData(2, "SaveRightTop SaveLeftBot SaveLeftTop SaveLeftBot", "5", "3", false, "5", "3")]
+    [InlineData(1, "- -", null, null, false, null, null)]
+    [InlineData(1, "SaveRightTop SaveLeftBot", null, null, true, "20", "1")]
+    [InlineData(1, "SaveRightTop SaveLeftBot", "5", "3", true, "25", "3")]
+    [InlineData(8, "SaveRightTop SaveLeftBot SaveLeftTop SaveRightBot", "5", "3", true, "25", "8")]
+    public void RightSavesWinTheLevelResultFourSecondsAfterTheLastShotButtonThreeLater(int level, string saves, string mv, string dllg, bool win, string mvAfter, string dllgAfter)
     {
         using var run = new Run();
         if (mv != null) run.File("mv", mv);
@@ -58,7 +74,8 @@ public class GoalOnlyTests
         var ui = Run.Get<UIControl>("UIControl");
         Text title = Run.Get<Text>("Message"), result = Run.Get<Text>("Result");
 
-        run.Steps($"wait {lastShot + 3.9f}");
+        Keep(run, saves);
+        run.Steps("wait 3.9");
         Assert.Equal("", title.text);
         run.Steps("wait 0.2");
         Assert.Equal(win ? "you win!" : "you lose!", title.text);
@@ -77,17 +94,9 @@ public class GoalOnlyTests
         Assert.Equal(win ? "+20" : "", Run.Get<Text>("Score_plus").text);
         Assert.Equal(win, Run.Get<Text>("Score_plus").enabled);
         Assert.InRange(ui.nextRound.transform.position.x, 0.8f * 1920, 0.8f * 1920 + 100);
-    }
 
-    [Theory]
-    [InlineData(1, 9.8f, "Start_bullit_goalonly_2")]
-    [InlineData(3, 12.1f, "Start_bullit_goalonly_3")]
-    public void PopupGoesOnAfterAWinAndRetriesAfterALoss(int level, float shown, string next)
-    {
-        using var run = new Run(Play.Scenes.GoalOnly + level);
-        run.Steps($"wait {shown}; click NextRound; wait 0.6");
-        Assert.Contains("scene loaded: " + next, run.Output);
-        Assert.Equal(next, Run.Scene);
+        run.Steps("click NextRound; wait 0.6");
+        Assert.Equal(Play.Scenes.GoalOnly + (win ? level + 1 : level), Run.Scene);
     }
 
     static void AssertFaces(Transform who, Vector3 point) =>

@@ -148,7 +148,22 @@ public class ShootoutTests
     }
 
     [Theory]
-    [InlineData(0, 0, true)]
+    [InlineData(0, 0, "butterfly", false)]
+    [InlineData(240, 135, "midair_left_save", false)]
+    [InlineData(-150, -150, "butterfly", true)]
+    public void AShotIntoTheGoaliesDiveIsSavedAndOneTheDiveDoesNotReachScores(float dx, float dy, string save, bool goal)
+    {
+        using var run = new Run(Shootout);
+        Shoot(run, dx, dy);
+        run.Steps("wait 1.5");
+
+        Assert.Contains("animator goalie: " + save, run.Output);
+        Assert.Equal(goal, Values.goal);
+        Assert.Equal(goal, At("puck").x < -9.5f);
+    }
+
+    [Theory]
+    [InlineData(-150, -150, true)]
     [InlineData(0, 400, false)]
     public void PuckInTheGoalScoresOnceAndOnTheFramePlaysItsHit(float dx, float dy, bool goal)
     {
@@ -162,7 +177,7 @@ public class ShootoutTests
     }
 
     [Theory]
-    [InlineData(0, 0, true)]
+    [InlineData(-150, -150, true)]
     [InlineData(0, 400, false)]
     public void ResultShowsTheFigureCountsTheScoreAndOffersTheNextRound(float dx, float dy, bool goal)
     {
@@ -234,13 +249,16 @@ public class ShootoutTests
     }
 
     [Theory]
-    [InlineData(0, true)]
-    [InlineData(4, false)]
-    public void CpuResultFiveSecondsAfterTheShot(float wide, bool goal)
+    [InlineData("SaveLeftTop", 3.5f, false)]
+    [InlineData("SaveLeftTop", 3.1f, true)]
+    [InlineData("SaveRightTop", 3.5f, true)]
+    [InlineData("SaveLeftBot", 3.5f, true)]
+    [InlineData("SaveRightBot", 3.5f, true)]
+    [InlineData(null, 3.5f, true)]
+    public void OnlyTheCoveringSavePressedInTimeKeepsTheCpuShotOut(string save, float at, bool goal)
     {
         using var run = new Run(ShootoutGoal);
-        Run.Find("target").transform.position += new Vector3(0, 0, wide);
-        run.Steps("wait 8.6");
+        run.Steps($"wait {at}; {(save == null ? "" : "click " + save)}; wait {8.6f - at}");
         Assert.DoesNotContain("animator shooter: win", run.Output);
         Assert.DoesNotContain("animator shooter: lose", run.Output);
         run.Steps("wait 0.2");
