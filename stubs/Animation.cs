@@ -38,7 +38,7 @@ namespace UnityEngine
         Dictionary<AvatarIKGoal, Vector3> ikPositions = new Dictionary<AvatarIKGoal, Vector3>();
         Dictionary<AvatarIKGoal, Quaternion> ikRotations = new Dictionary<AvatarIKGoal, Quaternion>();
         Dictionary<AvatarIKGoal, float> ikWeights = new Dictionary<AvatarIKGoal, float>();
-        List<(string state, Collider body, bool inPlay)> poses = new List<(string, Collider, bool)>();
+        List<(string state, Collider body, bool inPlay, float time)> poses = new List<(string, Collider, bool, float)>();
         HashSet<string> held = new HashSet<string>();
         float stateLeft;
         bool entered;
@@ -67,11 +67,12 @@ namespace UnityEngine
         /// <summary>
         /// Host side: a state's pose, as its clip would move a collider. A body given in play stands
         /// in play only while one of its states plays; one given out of play leaves play while one
-        /// of its states plays.
+        /// of its states plays. A pose given a time holds for that state's first seconds only, as a
+        /// punch's clip carries the fist in and back.
         /// </summary>
-        public void AddPose(string state, Collider body, bool inPlay = true)
+        public void AddPose(string state, Collider body, bool inPlay = true, float time = float.PositiveInfinity)
         {
-            poses.Add((state, body, inPlay));
+            poses.Add((state, body, inPlay, time));
             Pose();
         }
 
@@ -117,7 +118,7 @@ namespace UnityEngine
         void Pose()
         {
             foreach (var group in poses.GroupBy(p => p.body))
-                group.Key.outOfPlay = group.Any(p => p.state == state) != group.First().inPlay;
+                group.Key.outOfPlay = group.Any(p => p.state == state && StateLength - stateLeft < p.time) != group.First().inPlay;
         }
 
         void EnterEntry()
