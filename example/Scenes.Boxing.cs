@@ -1,5 +1,7 @@
 // The boxing match, named UIBox after its screen (no scene name is known): the player "t-pose" and
-// the "Enemy" face each other 1 unit apart, each fist reaching the other's head trigger.
+// the "Enemy" face each other 1 unit apart, each fist reaching the other's head trigger as one of its
+// punches begins.
+using System.Collections.Generic;
 using System.Reflection;
 using UIHealthAlchemy;
 using UnityEngine;
@@ -11,7 +13,18 @@ namespace Play
     {
         public const string Boxing = "UIBox";
 
-        static void RegisterBoxing() => Engine.AddScene(Boxing, BuildBoxing);
+        static void RegisterBoxing()
+        {
+            Engine.AddScene(Boxing, BuildBoxing);
+            Game.Views[Boxing] = BoxingView;
+        }
+
+        /// <summary>What the match shows: each fighter's health bar by its object's name, with its value.</summary>
+        static IEnumerable<string> BoxingView()
+        {
+            foreach (string name in new[] { "HealthPlayer", "HealthEnemy" })
+                yield return $"bar {name}: value {GameObject.Find(name).GetComponent<MaterialHealhBar>().Value.ToString("F2", System.Globalization.CultureInfo.InvariantCulture)}";
+        }
 
         /// <summary>A fighter: a kinematic body (the trigger messages need one) with an Animator.</summary>
         static Animator Fighter(string name, Vector3 position, float yaw, StateMachineBehaviour idle)
@@ -31,6 +44,19 @@ namespace Play
             var box = Obj<BoxCollider>(name, fighter, new Vector3(x, 1.6f, 0.75f));
             box.size = Vector3.one * 0.3f;
             return box;
+        }
+
+        /// <summary>
+        /// The poses the fighters' clips would give: a fist reaches the other's head in the first 0.05 s
+        /// of one of its punches, a dodge takes the head away while it plays, and death holds.
+        /// </summary>
+        static void Poses(Animator animator, Collider left, Collider right, Collider head)
+        {
+            foreach (string punch in new[] { "right_direct", "jab_right", "appercot_right" }) animator.AddPose(punch, right, true, 0.05f);
+            foreach (string punch in new[] { "jab_left", "appercot_left", "left_direct" }) animator.AddPose(punch, left, true, 0.05f);
+            animator.AddPose("DodgeBack", head, false);
+            animator.AddPose("DodgeDown", head, false);
+            animator.Hold("death");
         }
 
         /// <summary>A head or block trigger at head height; its sounds on the same object, as the scripts read them.</summary>
@@ -128,6 +154,8 @@ namespace Play
             enemyMain.camera = camera;
             enemyMain.materialHealhPlayer = Bar("HealthEnemy", canvas);
             enemyMain.positionController = position;
+            Poses(playerAnim, shoot.left, shoot.right, shoot.shootTrigger);
+            Poses(enemyAnim, enemyShoot.left, enemyShoot.right, enemyShoot.shootTrigger);
 
             // The block and dodge buttons: a press and a release each, by the handler's name.
             Btn("blockButtonStart", canvas, shoot.blockButtonStart);

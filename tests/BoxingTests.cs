@@ -10,7 +10,7 @@ using Xunit;
 public class BoxingTests
 {
     // The opponent's answer to the first punch, and when its own first punch comes, for these seeds.
-    const int NoAnswer = 12, Blocks = 10, DodgesBack = 33, DodgesDown = 26, EnemyJabsAt1_3s = 16;
+    const int NoAnswer = 12, Blocks = 10, DodgesBack = 33, DodgesDown = 26, EnemyJabsAt1_3s = 16, EnemyPunchesAt1_1s = 35;
 
     static ShootController Player => Run.Get<ShootController>("t-pose");
     static EnemyShootController Enemy => Run.Get<EnemyShootController>("Enemy");
@@ -76,13 +76,28 @@ public class BoxingTests
     [InlineData(DodgesBack, "animator Enemy: DodgeBack")]
     [InlineData(DodgesDown, "animator Enemy: DodgeDown")]
     [InlineData(NoAnswer, null)]
-    public void OtherwiseTheOpponentMayDodgeBackOrDown(int seed, string dodge)
+    public void OtherwiseTheOpponentMayDodgeBackOrDownAndADodgedPunchMisses(int seed, string dodge)
     {
         using var run = Match(seed);
         run.Steps("tap 1400 500");
         Assert.DoesNotContain("] blockButtonStart", run.Output);
         Assert.Equal(dodge != null ? 1 : 0, Count(run, "animator Enemy: Dodge"));
         if (dodge != null) Assert.Contains(dodge, run.Output);
+        run.Steps("wait 1.2");
+        Assert.Equal(dodge != null ? 0 : 1, Count(run, "sound: EnemyHeadCollider"));
+        Assert.Equal(dodge != null, Bar("HealthEnemy").Value == 1);
+    }
+
+    [Theory]
+    [InlineData("dodgeBackButtonStart")]
+    [InlineData("dodgeDownButtonStart")]
+    public void TheEnemysPunchDuringThePlayersDodgeMisses(string button)
+    {
+        using var run = Match(EnemyJabsAt1_3s);
+        run.Steps($"wait 0.9; click {button}; wait 1.5");
+        Assert.Contains("animator Enemy: jab_left", run.Output);
+        Assert.DoesNotContain("TRIGGER", run.Output);
+        Assert.Equal(1f, Bar("HealthPlayer").Value);
     }
 
     [Theory]
@@ -211,6 +226,7 @@ public class BoxingTests
         run.File("mv", "5");
         run.File("adcount", "3");
         Player.power = 1;
+        Enemy.power = 1;
         run.Steps("tap 1400 500; wait 0.05");
         Assert.Contains("animator Enemy: death", run.Output);
         Assert.False(Gap.enabled);
@@ -224,6 +240,9 @@ public class BoxingTests
         Assert.Equal("20", run.Read("mv"));
         run.Steps("tap 1400 500; wait 0.05");
         Assert.Equal("20", run.Read("mv"));
+        Assert.Equal(1, Count(run, "TRIGGER"));
+        Assert.Equal(1f, Bar("HealthPlayer").Value);
+        Assert.Equal("You Win!", Run.Get<Text>("Result").text);
         Assert.Equal(Play.Scenes.Boxing, Run.Scene);
         run.Steps("wait 0.5");
         Assert.Equal(Play.Scenes.Menu, Run.Scene);
@@ -234,7 +253,7 @@ public class BoxingTests
     [Fact]
     public void KnockOutLossStopsTheEnemyAndLoadsTheMenuWithoutCoinsOrAd()
     {
-        using var run = Match(EnemyJabsAt1_3s);
+        using var run = Match(EnemyPunchesAt1_1s);
         Enemy.power = 1;
         run.Steps("wait 1.25");
         Assert.Contains("animator t-pose: death", run.Output);
@@ -243,8 +262,13 @@ public class BoxingTests
         Assert.False(Gap.enabled);
         Assert.Same(Run.Find("FakeHeadPositionPlayer").transform, Run.Get<CameraTargetBox>("Main Camera").targetRotation);
 
-        run.Steps("wait 5.5");
-        Assert.Equal(1, Count(run, "animator Enemy: "));
+        Player.power = 1;
+        run.Steps("tap 1400 500; wait 0.5; tap 500 500; wait 3");
+        Assert.Equal(1, Count(run, "TRIGGER"));
+        Assert.Equal(-1, Enemy.mainState);
+        Assert.Equal(1f, Bar("HealthEnemy").Value);
+        Assert.Equal("You Lose!", Run.Get<Text>("Result").text);
+        run.Steps("wait 2");
         Assert.Equal(Play.Scenes.Menu, Run.Scene);
         Assert.Null(run.Read("mv"));
         Assert.DoesNotContain("ad shown", run.Output);
