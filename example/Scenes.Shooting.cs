@@ -16,7 +16,8 @@ namespace Play
 
         /// <summary>
         /// The skater skates at the finish line on the ice; the arrow is clicked through the camera
-        /// at its side; the goal's trigger box and the "arrow" marker stand in the goal mouth.
+        /// at its side; the goal's trigger box and the "arrow" marker stand in the goal mouth, ahead
+        /// and to one side of the skater's line.
         /// </summary>
         static void BuildShooting()
         {
@@ -41,9 +42,9 @@ namespace Play
             finish.AddComponent<BoxCollider>().size = new Vector3(6, 0.2f, 0.2f);
             StartFinish start = finish.AddComponent<StartFinish>();
 
-            Obj("Goal2", null, new Vector3(0, 0, 12));
-            Obj<MeshRenderer>("arrow", null, new Vector3(0, 0.6f, 12)).enabled = false;
-            GameObject net = Obj("GoalTrigger", null, new Vector3(0, 0.6f, 12));
+            Obj("Goal2", null, new Vector3(4, 0, 12));
+            Obj<MeshRenderer>("arrow", null, new Vector3(4, 0.6f, 12)).enabled = false;
+            GameObject net = Obj("GoalTrigger", null, new Vector3(4, 0.6f, 12));
             BoxCollider mouth = net.AddComponent<BoxCollider>();
             mouth.isTrigger = true;
             mouth.size = new Vector3(3, 1.2f, 1);

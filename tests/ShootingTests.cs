@@ -64,7 +64,7 @@ public class ShootingTests
         Assert.True(LocalX("LeftScroll") < -1900 && LocalX("RightScroll") > 1900);
         Assert.True(Run.Find("PauseButton").transform.position.y > 1.4f * 1080);
 
-        run.Steps("click Arrow; click Shot_UI; wait 3");
+        run.Steps("click Arrow; click Shot_UI; wait 20");
         Assert.False(Run.Get<RotateArrow>("Arrow").alreadyClick);
         Assert.NotNull(Run.Find("puck").transform.parent);
         Assert.DoesNotContain("sound: GoalTrigger", run.Output);
@@ -168,7 +168,7 @@ public class ShootingTests
         Assert.True(Run.Get<StaticValues>("StaticObject").goal);
         Assert.Contains("sound: GoalTrigger win", run.Output);
 
-        Run.Find("puck").transform.position = new Vector3(0, 0.6f, 9);
+        Run.Find("puck").transform.position = new Vector3(4, 0.6f, 9);
         run.Steps("wait 0.5");
         Assert.Single(Regex.Matches(run.Output, "sound: GoalTrigger"));
     }
