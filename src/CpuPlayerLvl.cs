@@ -98,6 +98,7 @@ public class CpuPlayerLvl : MonoBehaviour
         if (st.goal) 
         {
             animator.SetTrigger(win);
+            saveCpuScore();
             ui.enableTryAgainRound();
         }
         else
@@ -108,6 +109,7 @@ public class CpuPlayerLvl : MonoBehaviour
             saveYouScore();
             ui.enableNextRound();
         }
+        refreshValues();
     }
     IEnumerator goToMenu()
     {

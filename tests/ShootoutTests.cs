@@ -263,9 +263,13 @@ public class ShootoutTests
         Assert.Contains("animator shooter: " + (goal ? "win" : "lose"), run.Output);
         Assert.Contains("sound: GoalTrigger " + (goal ? "lose" : "win"), run.Output);
         Assert.Equal(goal ? null : "1", run.Read("youScore"));
+        Assert.Equal(goal ? "1" : null, run.Read("cpuScore"));
+        string score = goal ? "0:1" : "1:0";
+        Assert.Equal(score, Any("Score_main").GetComponent<Text>().text);
         Assert.Equal(goal ? "TRY AGAIN" : "NEXT ROUND", Any("NextRound").GetComponent<Text>().text);
         Assert.Equal(goal ? "YOU LOSE!" : "", Any("Message").GetComponent<Text>().text);
         run.Steps("wait 4.1; click NextRound; wait 0.6");
         Assert.Equal(Shootout, Run.Scene);
+        Assert.Equal(score, Any("Score_main").GetComponent<Text>().text);
     }
 }
