@@ -516,13 +516,13 @@ public class UIControl : MonoBehaviour
 
     /// <summary>
     /// The scene name must be "Start_bullit_goalonly_" followed by an integer, or int.Parse throws.
-    /// The next level is that integer plus one.
+    /// The next level is that integer plus one; after level 9, the last, the menu opens.
     /// </summary>
     public void loadNextGoalLvl()
     {
         int level = int.Parse(SceneManager.GetActiveScene().name.Replace("Start_bullit_goalonly_", string.Empty));
         level++;
-        StartCoroutine(showRawSimpleC("Start_bullit_goalonly_" + level));
+        StartCoroutine(showRawSimpleC(level > 9 ? "Start_dribling_point_menu_simple" : "Start_bullit_goalonly_" + level));
     }
 
     public void enableNextRound()

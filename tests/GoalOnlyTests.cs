@@ -63,11 +63,13 @@ public class GoalOnlyTests
     [InlineData(1, "- -", null, null, false, null, null)]
     [InlineData(1, "SaveRightTop SaveLeftBot", null, null, true, "20", "1")]
     [InlineData(1, "SaveRightTop SaveLeftBot", "5", "3", true, "25", "3")]
+    [InlineData(9, "SaveLeftTop SaveRightBot SaveRightTop SaveLeftTop", null, "8", true, "20", "9")]
     public void RightSavesWinTheLevelResultFourSecondsAfterTheLastShotButtonThreeLater(int level, string saves, string mv, string dllg, bool win, string mvAfter, string dllgAfter)
     {
         using var run = new Run();
         if (mv != null) run.File("mv", mv);
         if (dllg != null) run.File("dllg", dllg);
+        UnityEngine.Random.InitState(3);
         run.Load(Play.Scenes.GoalOnly + level);
         var ui = Run.Get<UIControl>("UIControl");
         Text title = Run.Get<Text>("Message"), result = Run.Get<Text>("Result");
@@ -94,7 +96,7 @@ public class GoalOnlyTests
         Assert.InRange(ui.nextRound.transform.position.x, 0.8f * 1920, 0.8f * 1920 + 100);
 
         run.Steps("click NextRound; wait 0.6");
-        Assert.Equal(Play.Scenes.GoalOnly + (win ? level + 1 : level), Run.Scene);
+        Assert.Equal(win && level == 9 ? Play.Scenes.Menu : Play.Scenes.GoalOnly + (win ? level + 1 : level), Run.Scene);
     }
 
     static void AssertFaces(Transform who, Vector3 point) =>
