@@ -251,6 +251,15 @@ public class BoxingTests
     }
 
     [Fact]
+    public void TheFourthLandedQuarterPunchKnocksThePlayerOut()
+    {
+        using var run = Match(EnemyJabsAt1_3s);
+        for (int i = 0; i < 400 && !run.Output.Contains("animator t-pose: death"); i++) run.Steps("wait 0.1");
+        Assert.Equal(4, Count(run, "TRIGGER"));
+        Assert.Equal("You Lose!", Run.Get<Text>("Result").text);
+    }
+
+    [Fact]
     public void KnockOutLossStopsTheEnemyAndLoadsTheMenuWithoutCoinsOrAd()
     {
         using var run = Match(EnemyPunchesAt1_1s);
