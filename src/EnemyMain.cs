@@ -42,7 +42,7 @@ public class EnemyMain : MonoBehaviour {
     }
 
     IEnumerator change (float newValue) {
-        while (materialHealhPlayer.Value > newValue + 0.001f) {
+        while (materialHealhPlayer.Value > newValue + 0.01f) {
             materialHealhPlayer.Value = Mathf.Lerp (materialHealhPlayer.Value, newValue, Time.deltaTime * 4f);
             yield return new WaitForEndOfFrame ();
         }

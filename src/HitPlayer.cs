@@ -37,7 +37,7 @@ public class HitPlayer : MonoBehaviour
     }
     IEnumerator change(float newValue)
     {
-        while (materialHealhPlayer.Value > newValue + 0.001f)
+        while (materialHealhPlayer.Value > newValue + 0.01f)
         {
             materialHealhPlayer.Value =
                 Mathf.Lerp(materialHealhPlayer.Value, newValue, Time.deltaTime * 4);

@@ -253,7 +253,7 @@ public class BoxingTests
     [Fact]
     public void TheFourthLandedQuarterPunchKnocksThePlayerOut()
     {
-        using var run = Match(EnemyJabsAt1_3s);
+        using var run = Match(NoAnswer); // standing still, the opponent's 2nd and 3rd punches land 1.14 s apart
         for (int i = 0; i < 400 && !run.Output.Contains("animator t-pose: death"); i++) run.Steps("wait 0.1");
         Assert.Equal(4, Count(run, "TRIGGER"));
         Assert.Equal("You Lose!", Run.Get<Text>("Result").text);
