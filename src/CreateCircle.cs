@@ -10,7 +10,7 @@ public class CreateCircle : MonoBehaviour {
 
     /// <summary>
     /// The zero wait defers building to a later frame. This creates 360 cubes at radius 1000 around
-    /// the origin, each facing the centre, then lowers the whole ring by 1000.
+    /// the origin, one a degree, each facing the centre, then lowers the whole ring by 1000.
     /// </summary>
     IEnumerator generate () {
         yield return new WaitForSeconds (0f);
@@ -18,7 +18,7 @@ public class CreateCircle : MonoBehaviour {
         for (int i = 0; i < 360; i++) {
 
             var cube = GameObject.CreatePrimitive (PrimitiveType.Cube);
-            cube.transform.position = new Vector3 (Mathf.Cos (i), Mathf.Sin (i), 0f) * 1000f;
+            cube.transform.position = new Vector3 (Mathf.Cos (i * Mathf.Deg2Rad), Mathf.Sin (i * Mathf.Deg2Rad), 0f) * 1000f;
             cube.transform.rotation = Quaternion.LookRotation (cubeMain.transform.position - cube.transform.position);
             cube.transform.localScale *= 5f;
             cube.transform.parent = cubeMain.transform;

@@ -330,12 +330,12 @@ public class DrBMain : MonoBehaviour
                 if (!staticValues.shoot)
                 {
                     RFTransform.localPosition = new Vector3(Mathf.Lerp(RFTransform.localPosition.x, tposeTransform.position.x - RFDelta.x, Time.deltaTime * 12), RFTransform.localPosition.y, Mathf.Lerp(RFTransform.localPosition.z, tposeTransform.position.z - RFDelta.z + offsetForboots, Time.deltaTime * 14));
-                    LFTransform.localPosition = Vector3.Lerp(LFTransform.localPosition, RFTransform.localPosition + footOffset_1, Time.fixedDeltaTime * 14);
+                    LFTransform.localPosition = Vector3.Lerp(LFTransform.localPosition, RFTransform.localPosition + footOffset_1, Time.deltaTime * 14);
                 }
                 else
                 {
                     LFTransform.localPosition = new Vector3(Mathf.Lerp(LFTransform.localPosition.x, tposeTransform.position.x - LFDelta.x, Time.deltaTime * 12), LFTransform.localPosition.y, Mathf.Lerp(LFTransform.localPosition.z, tposeTransform.position.z - LFDelta.z - offsetForboots, Time.deltaTime * 14));
-                    RFTransform.localPosition = Vector3.Lerp(RFTransform.localPosition, LFTransform.localPosition - footOffset_2, Time.fixedDeltaTime * 14);
+                    RFTransform.localPosition = Vector3.Lerp(RFTransform.localPosition, LFTransform.localPosition - footOffset_2, Time.deltaTime * 14);
                 } 
 
             }

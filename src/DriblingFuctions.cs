@@ -45,6 +45,10 @@ public class DriblingFuctions : MonoBehaviour {
       isPress = true;
     }
 
+    if (Input.GetMouseButtonUp(0)) {
+      isPress = false;
+    }
+
     if (isPress) {
       secondPressPos = new Vector2 (Input.mousePosition.x, Input.mousePosition.y);
       currentSwipe = new Vector2 (secondPressPos.x - firstPressPos.x, secondPressPos.y - firstPressPos.y);

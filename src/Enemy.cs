@@ -224,9 +224,10 @@ Vector3 startPosition_9;
 			// x.
 			puck_1.GetComponent<Rigidbody>().velocity = vectorLine_1;
 			puck_1.GetComponent<Rigidbody>().AddForce(vectorLine_1 * Speed);
+			time = timeNextPuck * 2 / vectorLine_1.x * timeN/Speed + 2;
 			
-			// The puck reappears with its burst 0.5 s before `time` runs out. `time` comes from
-			// the wait that just finished, not from the vectorLine drawn above.
+			// The puck reappears with its burst 0.5 s before the next wait runs out: `time` is
+			// taken again from the vectorLine drawn above, which that wait uses.
 			StartCoroutine(showNewPuck(mr1, bumP, time - 0.5f));
 		}
 	}
@@ -255,6 +256,7 @@ Vector3 startPosition_9;
 			vectorLine_2 = getRandomSpeed();
 			puck_2.GetComponent<Rigidbody>().velocity = vectorLine_2;
 			puck_2.GetComponent<Rigidbody>().AddForce(vectorLine_2 * Speed);
+			time = timeNextPuck * 2 / vectorLine_2.x * timeN/Speed;
 
 
 			
@@ -284,6 +286,7 @@ Vector3 startPosition_9;
 			vectorLine_3 = getRandomSpeed();
 			puck_3.GetComponent<Rigidbody>().velocity = vectorLine_3;
 			puck_3.GetComponent<Rigidbody>().AddForce(vectorLine_3 * Speed);
+			time = timeNextPuck * 2 / vectorLine_3.x * timeN/Speed;
 
 			
 			StartCoroutine(showNewPuck(mr3, bumP, time - 0.5f));
@@ -313,6 +316,7 @@ Vector3 startPosition_9;
 			vectorLine_4 = getRandomSpeed();
 			puck_4.GetComponent<Rigidbody>().velocity = vectorLine_4;
 			puck_4.GetComponent<Rigidbody>().AddForce(vectorLine_4 * Speed);
+			time = timeNextPuck * 2 / vectorLine_4.x * timeN/Speed;
 
 			
 			StartCoroutine(showNewPuck(mr4, bumP, time - 0.5f));
@@ -341,6 +345,7 @@ Vector3 startPosition_9;
 			vectorLine_5 = getRandomSpeed();
 			puck_5.GetComponent<Rigidbody>().velocity = vectorLine_5;
 			puck_5.GetComponent<Rigidbody>().AddForce(vectorLine_5 * Speed);
+			time = timeNextPuck * 2 / vectorLine_5.x * timeN/Speed;
 
 			
 			StartCoroutine(showNewPuck(mr5, bumP, time - 0.5f));
@@ -368,6 +373,7 @@ Vector3 startPosition_9;
 			vectorLine_6 = getRandomSpeed();
 			puck_6.GetComponent<Rigidbody>().velocity = vectorLine_6;
 			puck_6.GetComponent<Rigidbody>().AddForce(vectorLine_6 * Speed);
+			time = timeNextPuck * 2 / vectorLine_6.x * timeN/Speed;
 			
 			
 			StartCoroutine(showNewPuck(mr6, bumP, time - 0.5f));
@@ -396,6 +402,7 @@ Vector3 startPosition_9;
 			vectorLine_7 = getRandomSpeed();
 			puck_7.GetComponent<Rigidbody>().velocity = vectorLine_7;
 			puck_7.GetComponent<Rigidbody>().AddForce(vectorLine_7 * Speed);
+			time = timeNextPuck * 2 / vectorLine_7.x * timeN/Speed;
 
 			
 			StartCoroutine(showNewPuck(mr7, bumP, time - 0.5f));
@@ -424,6 +431,7 @@ Vector3 startPosition_9;
 			vectorLine_8 = getRandomSpeed();
 			puck_8.GetComponent<Rigidbody>().velocity = vectorLine_8;
 			puck_8.GetComponent<Rigidbody>().AddForce(vectorLine_8 * Speed);
+			time = timeNextPuck * 2 / vectorLine_8.x * timeN/Speed;
 
 			
 			StartCoroutine(showNewPuck(mr8, bumP, time - 0.5f));
@@ -452,6 +460,7 @@ Vector3 startPosition_9;
 			vectorLine_9 = getRandomSpeed();
 			puck_9.GetComponent<Rigidbody>().velocity = vectorLine_9;
 			puck_9.GetComponent<Rigidbody>().AddForce(vectorLine_9 * Speed);
+			time = timeNextPuck * 2 / vectorLine_9.x * timeN/Speed;
 			
 			StartCoroutine(showNewPuck(mr9, bumP, time - 0.5f));
 

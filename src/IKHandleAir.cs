@@ -95,6 +95,8 @@ public class IKHandleAir : MonoBehaviour
         // Sets the position from the right-foot target, so RF must be assigned before Start.
         my_transform.localPosition = RF.localPosition + my_offset;
         my_transform.Rotate(30,0,0);
+        // In the air there is no floor to cast a ray at, so the feet tilt from the identity.
+        forRay = Quaternion.identity;
 
     }
 
@@ -122,8 +124,7 @@ public class IKHandleAir : MonoBehaviour
 
 
         // Tilts the leading foot by the stick's z speed: moving +z bends the left foot, otherwise
-        // the right. forRay is never assigned in this class, so every component starts at 0 and
-        // the result is driven entirely by velocity.
+        // the right, from forRay.
         if(stickRigidBody.velocity.z > 0)
         {
             // At z speed 10 this shifts x and z by 0.9 and w by -0.5 from forRay.

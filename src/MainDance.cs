@@ -29,22 +29,22 @@ public class MainDance : MonoBehaviour
 	}
 
 	/// <summary>
-	/// OnGUI can run several times per frame. Only W is checked with isKey, so S, A and D act on
-	/// any event carrying that key code, and each call can start another turn coroutine.
+	/// OnGUI can run several times per frame. Each key acts on its key-down event only, so a press
+	/// steps or turns once.
 	/// </summary>
 	void OnGUI(){
 		Event e = Event.current;
-		if (e.isKey&&e.keyCode+""=="W") {
+		if (e.type==EventType.KeyDown&&e.keyCode+""=="W") {
 			mainTransform.Translate(0,0,+0.1f);
 		}
 
-		if (e.keyCode+""=="S") {
+		if (e.type==EventType.KeyDown&&e.keyCode+""=="S") {
 			mainTransform.Translate(0,0,-0.1f);
 		}
-		if (e.keyCode+""=="A") {
+		if (e.type==EventType.KeyDown&&e.keyCode+""=="A") {
 			StartCoroutine(swipeLeft());
 		}
-		if (e.keyCode+""=="D") {
+		if (e.type==EventType.KeyDown&&e.keyCode+""=="D") {
 			StartCoroutine(swipeRight());
 		}
 	}

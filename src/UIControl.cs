@@ -945,9 +945,9 @@ public class UIControl : MonoBehaviour
 
     IEnumerator hideScoreMain_IE()
     {
-        // This test adds the two x values. The end position is -Screen.width and the label sits at
-        // negative x, so the sum stays below 0.01 while the label is on screen.
-        while (ScoreMain_EndPosition.x + ScoreMainTransform.localPosition.x < 0.01f)
+        // The end position is -Screen.width, left of the label, so the slide runs while the label
+        // is still right of it.
+        while (ScoreMainTransform.localPosition.x - ScoreMain_EndPosition.x > 0.01f)
         {
             ScoreMainTransform.localPosition = Vector3.Lerp(ScoreMainTransform.localPosition, ScoreMain_EndPosition, 0.1f);
             yield return new WaitForEndOfFrame();

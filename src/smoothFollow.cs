@@ -1,5 +1,6 @@
 using UnityEngine;
 
+[AddComponentMenu("Camera-Control/Smooth Follow")]
 public class smoothFollow : MonoBehaviour {
 
 	public Transform target;
@@ -8,7 +9,6 @@ public class smoothFollow : MonoBehaviour {
 	public float heightDamping = 2.0f;
 	public float rotationDamping = 3.0f;
 
-	[AddComponentMenu("Camera-Control/Smooth Follow")]
 	void LateUpdate () {
 		if (!target)
 			return;

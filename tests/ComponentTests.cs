@@ -87,7 +87,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void CreateCircleBuildsARingOf360CubesLoweredBy1000()
+    public void CreateCircleBuildsARingOfACubeADegreeLoweredBy1000()
     {
         using var run = new Run();
         At("Circle").AddComponent<CreateCircle>();
@@ -102,7 +102,7 @@ public class ComponentTests
         foreach (int i in new[] { 0, 1, 90, 359 })
         {
             Transform cube = ring.GetChild(i);
-            Near(new Vector3(Mathf.Cos(i), Mathf.Sin(i), 0) * 1000, cube.localPosition, 0.1f);
+            Near(new Vector3(Mathf.Cos(i * Mathf.Deg2Rad), Mathf.Sin(i * Mathf.Deg2Rad), 0) * 1000, cube.localPosition, 0.1f);
             Near(-cube.localPosition.normalized, cube.forward);
             Near(Vector3.one * 5, cube.localScale);
         }
@@ -180,6 +180,10 @@ public class ComponentTests
         ik.RH = At("RH", 1, 1, 0).transform;
         ik.LF = At("LF", -0.2f, 0, 0).transform;
         ik.RF = At("RF", 0.2f, 0, 0).transform;
+        run.Steps("wait 0.05");
+        // Standing still in the air, both feet keep the identity.
+        Near(Quaternion.identity, anim.GetIKRotation(AvatarIKGoal.LeftFoot));
+        Near(Quaternion.identity, anim.GetIKRotation(AvatarIKGoal.RightFoot));
         stick.velocity = new Vector3(0, 0, 10);
         run.Steps("wait 0.05");
 
@@ -187,12 +191,13 @@ public class ComponentTests
         Assert.Equal(30f, skater.transform.eulerAngles.x, 2);
         Assert.Equal(ik.RH.position, anim.GetIKPosition(AvatarIKGoal.RightHand));
         Assert.Equal(ik.LF.position, anim.GetIKPosition(AvatarIKGoal.LeftFoot));
-        // Moving +z at 10: the left foot tilts by 0.9 on x and z and -0.5 on w; the right only on w.
-        Near(new Quaternion(0.9f, 0, -0.9f, -0.5f), anim.GetIKRotation(AvatarIKGoal.LeftFoot));
-        Near(new Quaternion(0, 0, 0, 0.5f), anim.GetIKRotation(AvatarIKGoal.RightFoot));
+        // Moving +z at 10: the left foot tilts from the identity by 0.9 on x and z and -0.5 on w;
+        // the right only on w.
+        Near(new Quaternion(0.9f, 0, -0.9f, 0.5f), anim.GetIKRotation(AvatarIKGoal.LeftFoot));
+        Near(new Quaternion(0, 0, 0, 1.5f), anim.GetIKRotation(AvatarIKGoal.RightFoot));
         stick.velocity = new Vector3(0, 0, -10);
         run.Steps("wait 0.05");
-        Near(new Quaternion(-0.9f, 0, 0.9f, 0.5f), anim.GetIKRotation(AvatarIKGoal.RightFoot));
+        Near(new Quaternion(-0.9f, 0, 0.9f, 1.5f), anim.GetIKRotation(AvatarIKGoal.RightFoot));
     }
 
     [Fact]
@@ -231,7 +236,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void DownSwipeScrubsTheDribblingClipThenDriftsTheBody()
+    public void DownSwipeScrubsTheDribblingClipThenDriftsTheBodyUntilRelease()
     {
         using var run = new Run();
         var clip = At("Staff").AddComponent<Animation>();
@@ -239,18 +244,24 @@ public class ComponentTests
         Transform body = At("MainBody").transform;
         Transform cam = At("Camera").transform;
         At("Dribbler").AddComponent<DriblingFuctions>();
-        run.Steps("wait 0.05; swipe 960 800 1000 500");
+        run.Steps("wait 0.05; press 960 800; move 1000 500; wait 0.15");
 
         AnimationState state = clip["Dribling_Dr"];
         Assert.True(state.enabled);
         Assert.Equal(0f, state.speed);
-        Assert.InRange(state.time, 0.2f, 0.4f); // 0.04 a frame from the swipe's fourth step on
+        Assert.InRange(state.time, 0.3f, 0.4f); // 0.04 a frame while held down
         Assert.Equal(Vector3.zero, body.position);
         run.Steps("wait 1");
         Assert.Equal(1f, state.time);
         Assert.False(state.enabled);
         Assert.True(body.position.x < -1, "past the clip's end the body drifts 0.1 a frame");
         Assert.True(cam.eulerAngles.y > 350);
+
+        // A release stops the drift, and the next press measures from where it starts.
+        run.Steps("release");
+        float x = body.position.x;
+        run.Steps("wait 0.5; press 1000 500; wait 0.5");
+        Assert.Equal(x, body.position.x);
     }
 
     [Fact]

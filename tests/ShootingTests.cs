@@ -50,6 +50,17 @@ public class ShootingTests
     }
 
     [Fact]
+    public void AKeyPressTurnsTheSkaterOnce()
+    {
+        using var run = new Run(Level3);
+        run.Steps("wait 0.5");
+        float yaw = Run.Find("MainBody").transform.eulerAngles.y;
+        run.Steps("key A; wait 0.5");
+        float turn = (Run.Find("MainBody").transform.eulerAngles.y - yaw + 540) % 360 - 180;
+        Assert.Equal(-5f, turn, 2);
+    }
+
+    [Fact]
     public void TimerRunningOutEndsTheShot()
     {
         using var run = new Run(Level3);
