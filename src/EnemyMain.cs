@@ -20,6 +20,7 @@ public class EnemyMain : MonoBehaviour {
     public CameraTargetBox camera;
 
     Coroutine smooth;
+    float smoothTarget;
     public MaterialHealhBar materialHealhPlayer;
 
     bool isDeath;
@@ -32,12 +33,14 @@ public class EnemyMain : MonoBehaviour {
     }
 
     /// <summary>
-    /// Stops any running drain so only one coroutine drives the bar.
+    /// Stops any running drain so only one coroutine drives the bar; smoothTarget keeps where it
+    /// drains to.
     /// </summary>
     void setNewValue (float val) {
         if (smooth != null) {
             StopCoroutine (smooth);
         }
+        smoothTarget = val;
         smooth = StartCoroutine (change (val));
     }
 
@@ -69,7 +72,8 @@ public class EnemyMain : MonoBehaviour {
         // Needs at least five AudioSources; one of the first five plays at random.
         GetComponents<AudioSource> () [UnityEngine.Random.Range (0, 5)].Play ();
         var power = shootController.power;
-        var targetVal = materialHealhPlayer.Value - power;
+        // A hit during a drain takes its power from where that drain ends, not from the bar.
+        var targetVal = (smooth != null ? smoothTarget : materialHealhPlayer.Value) - power;
         // A hit that reaches zero forces state 100 so the death trigger plays. It also blocks
         // further shooting and calls the win.
         if (targetVal <= 0f) {

@@ -11,6 +11,7 @@ public class HitPlayer : MonoBehaviour
     private Vector3 defaultOffset;
     private Vector3 defaultOffsetRot;
     Coroutine smooth;
+    float smoothTarget;
     public MaterialHealhBar materialHealhPlayer;
 
     public CameraTargetBox camera;
@@ -25,7 +26,8 @@ public class HitPlayer : MonoBehaviour
     }
 
     /// <summary>
-    /// Any running animation is stopped first, so only one coroutine writes Value.
+    /// Any running animation is stopped first, so only one coroutine writes Value; smoothTarget
+    /// keeps where it drains to.
     /// </summary>
     private void setNewValue(float val)
     {
@@ -33,6 +35,7 @@ public class HitPlayer : MonoBehaviour
         {
             StopCoroutine(smooth);
         }
+        smoothTarget = val;
         smooth = StartCoroutine(change(val));
     }
     IEnumerator change(float newValue)
@@ -75,7 +78,8 @@ public class HitPlayer : MonoBehaviour
 
         float power = shootController.power;
 
-        float newVal = materialHealhPlayer.Value - power;
+        // A hit during a drain takes its power from where that drain ends, not from the bar.
+        float newVal = (smooth != null ? smoothTarget : materialHealhPlayer.Value) - power;
 
         // Health at or below zero means death. typeHit 100 routes the switch to the death trigger,
         // and isDeath makes every later trigger return early.

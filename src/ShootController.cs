@@ -59,6 +59,8 @@ public class ShootController : MonoBehaviour
     public SphereCollider shootTrigger;
     public SphereCollider blockTrigger;
     public bool block = false;
+    // Set while a dodge button holds the lock, so only its own release clears it.
+    bool dodge = false;
 
     /// <summary>
     /// Directional offsets are built from the PositionController values read here, so that
@@ -176,8 +178,8 @@ public class ShootController : MonoBehaviour
         // about 25% of the time, and otherwise there is no reaction.
         if (getChance())
         {
-            // The int overload excludes the upper bound, so this always passes 1.
-            enemyShootController.startBlockFor(Random.Range(1, 2));
+            // A block of 1 to 2 seconds.
+            enemyShootController.startBlockFor(Random.Range(1f, 2f));
         }
         else if (getChance())
         {
@@ -283,10 +285,14 @@ public class ShootController : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears the lock even when the matching start was refused, which can end a punch lock early.
+    /// A release whose start was refused changes nothing, so it cannot end a punch lock early.
     /// </summary>
     public void blockButtonEnd()
     {
+        if (!animator.GetBool("Block"))
+        {
+            return;
+        }
         Debug.Log("blockButtonEnd");
 
         shootTrigger.enabled = true;
@@ -302,12 +308,17 @@ public class ShootController : MonoBehaviour
         {
             animator.SetTrigger("DodgeBack");
             block = true;
+            dodge = true;
         }
     }
 
     public void dodgeBackButtonEnd()
     {
-        block = false;
+        if (dodge)
+        {
+            block = false;
+        }
+        dodge = false;
     }
 
     public void dodgeDownButtonStart()
@@ -316,11 +327,16 @@ public class ShootController : MonoBehaviour
         {
             animator.SetTrigger("DodgeDown");
             block = true;
+            dodge = true;
         }
     }
 
     public void dodgeDownButtonEnd()
     {
-        block = false;
+        if (dodge)
+        {
+            block = false;
+        }
+        dodge = false;
     }
 }

@@ -10,7 +10,7 @@ using Xunit;
 public class BoxingTests
 {
     // The opponent's answer to the first punch, and when its own first punch comes, for these seeds.
-    const int NoAnswer = 12, Blocks = 10, DodgesBack = 33, DodgesDown = 26, EnemyJabsAt1_3s = 16, EnemyPunchesAt1_1s = 35;
+    const int NoAnswer = 12, TwoLand = 2, Blocks = 10, DodgesBack = 33, DodgesDown = 26, EnemyJabsAt1_3s = 16, EnemyPunchesAt1_1s = 35;
 
     static ShootController Player => Run.Get<ShootController>("t-pose");
     static EnemyShootController Enemy => Run.Get<EnemyShootController>("Enemy");
@@ -53,7 +53,7 @@ public class BoxingTests
     }
 
     [Fact]
-    public void OpponentBlocksForOneSecondThenLowersItsGuard()
+    public void OpponentBlocksForOneToTwoSecondsThenLowersItsGuard()
     {
         using var run = Match(Blocks);
         Transform head = Run.Find("EnemyHead").transform;
@@ -65,7 +65,9 @@ public class BoxingTests
         Assert.Equal(2.3f, head.localPosition.y, 3);
         Assert.Equal(1f, Bar("HealthEnemy").Value);
 
-        run.Steps("wait 1");
+        run.Steps("wait 0.9");
+        Assert.True(Run.Get<SphereCollider>("EnemyBlock").enabled);
+        run.Steps("wait 1.1");
         Assert.Contains("blockButtonEnd", run.Output);
         Assert.False(Run.Get<SphereCollider>("EnemyBlock").enabled);
         Assert.True(Run.Get<SphereCollider>("EnemyHeadCollider").enabled);
@@ -118,6 +120,16 @@ public class BoxingTests
         Assert.Contains("animator Enemy: " + reaction, run.Output);
         run.Steps("wait 1");
         Assert.InRange(Bar("HealthEnemy").Value, 1 - Player.power - 0.001f, 1 - Player.power + 0.01f);
+    }
+
+    [Fact]
+    public void APunchLandedDuringTheDrainTakesItsPowerFromWhereTheDrainEnds()
+    {
+        using var run = Match(TwoLand);
+        run.Steps("tap 1400 500; wait 0.4; tap 1400 500; wait 0.05");
+        Assert.Equal(2, Count(run, "TRIGGER 0"));
+        run.Steps("wait 1.5");
+        Assert.Equal(1 - 2 * Player.power, Bar("HealthEnemy").Value, 3);
     }
 
     [Fact]
