@@ -337,7 +337,7 @@ public class MenuCameraSimple : MonoBehaviour
         buttonBack_End = new Vector3(-Screen.width * 0.3f, Screen.height * 0.2f, 0);
         buttonBack.position = buttonBack_End;
         //buttonbacknextlevels
-        buttonNextLvlsT.localScale = new Vector3(buttonBack.localScale.x * Screen.width / WIDTH, buttonBack.localScale.y * Screen.height / HEIGHT, 0);
+        buttonNextLvlsT.localScale = new Vector3(buttonNextLvlsT.localScale.x * Screen.width / WIDTH, buttonNextLvlsT.localScale.y * Screen.height / HEIGHT, 0);
         // The next-levels button hides past the right edge, at 1.1 of the screen width.
         buttonNextLvlsEnd = new Vector3(Screen.width * 1.1f, Screen.height * 0.2f, 0);
         buttonNextLvlsStart = new Vector3(Screen.width * 0.9f, Screen.height * 0.2f, 0);
@@ -493,6 +493,11 @@ public class MenuCameraSimple : MonoBehaviour
     /// </summary>
     private IEnumerator showRawSimpleC(string scene)
     {
+        // A load already under way (or the opening cover) takes no second one.
+        if (blockButton)
+        {
+            yield break;
+        }
         StartCoroutine(decreaseVolumeC());
         blockButton = true;
 
@@ -729,6 +734,7 @@ public class MenuCameraSimple : MonoBehaviour
             hideGame_1_Score();
             hideGame_2_Score();
             hidebuttonBack();
+            hidebuttonNextLvls();
             showAll();
 
         }//2 - from levels
@@ -738,7 +744,10 @@ public class MenuCameraSimple : MonoBehaviour
             hideLvls();
             // Both panels are hidden because either startGame_2 or startGame_4 may have opened
             // one.
-            hideLvlsGoal();
+            if (lvlsTransformGoal != null)
+            {
+                hideLvlsGoal();
+            }
             showGame_1Button();
             showGame_2Button();
             showGame_3Button();

@@ -218,6 +218,10 @@ public class Turtorial : MonoBehaviour {
 		buttonBack_Start = new Vector3 (Screen.width * 0.9f, Screen.height * 0.2f, 0);
 		buttonBack_End = new Vector3 (Screen.width * 1.3f, Screen.height * 0.2f, 0);
 		buttonBack.position = buttonBack_End;
+		// The next-levels button hides past the right edge, at 1.1 of the screen width.
+		buttonNextLvlsEnd = new Vector3 (Screen.width * 1.1f, Screen.height * 0.2f, 0);
+		buttonNextLvlsStart = new Vector3 (Screen.width * 0.9f, Screen.height * 0.2f, 0);
+		buttonNextLvlsT.position = buttonNextLvlsEnd;
 
 
 		Animation anim = GameObject.Find ("buttonPlay").GetComponent<Animation>();
@@ -459,6 +463,8 @@ public class Turtorial : MonoBehaviour {
 	/// from 0.5 needs about 0.5 s, so it finishes before the load.
 	/// </summary>
 	IEnumerator showRawSimpleC(string scene){
+		if (blockButton)
+			yield break;
 		StartCoroutine (decreaseVolumeC());
 		blockButton = true;
 		slideObjectTransform.localScale = targetScale;
@@ -606,6 +612,7 @@ public class Turtorial : MonoBehaviour {
 		showGame_3Button ();
 		showGame_4Button ();
 		showGame_2Button ();
+		showGame_1_Score ();
 		showGame_2_Score ();
 		showbuttonBack ();
 		showbuttonNextLvls ();
@@ -623,11 +630,14 @@ public class Turtorial : MonoBehaviour {
 			hideGame_1_Score ();
 			hideGame_2_Score ();
 			hidebuttonBack ();
+			hidebuttonNextLvls ();
 			showAll ();
 		} else if (interfacePosition == 2) {
 			interfacePosition = 1;
 			hideLvls ();
-			hideLvlsGoal ();
+			if (lvlsTransformGoal != null) {
+				hideLvlsGoal ();
+			}
 			showGame_1Button ();
 			showGame_2Button ();
 			showGame_3Button ();
@@ -797,7 +807,7 @@ public class Turtorial : MonoBehaviour {
 	}
 	IEnumerator hidebuttonBackIE(){
 		// The hidden point lies to the right, so the loop runs while x is still short of it.
-		while (buttonBack.position.x > buttonBack_End.x + 0.1f) {
+		while (buttonBack.position.x < buttonBack_End.x - 0.1f) {
 			buttonBack.position = Vector3.Lerp(buttonBack.position, buttonBack_End, Time.deltaTime*2);
 			yield return new WaitForEndOfFrame ();
 		}
@@ -816,8 +826,7 @@ public class Turtorial : MonoBehaviour {
 	}
 
 	IEnumerator showbuttonNextLvlsIE(){
-		// buttonNextLvlsT is assigned in the Inspector, while its start and end points are never
-		// set here. The loop therefore compares against the default zero vectors.
+		// buttonNextLvlsT is assigned in the Inspector; its start and end points are set in init.
 		while (buttonNextLvlsT.position.x > buttonNextLvlsStart.x + 0.1f) {
 			buttonNextLvlsT.position = Vector3.Lerp(buttonNextLvlsT.position, buttonNextLvlsStart, Time.deltaTime*2);
 			yield return new WaitForEndOfFrame ();

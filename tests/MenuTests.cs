@@ -72,9 +72,11 @@ public class MenuTests
         Assert.InRange(Run.Find("Game_2_Button").transform.position.y, 0.5f * 1080, 0.5f * 1080 + 20);
         Assert.InRange(Run.Find("buttonBack").transform.position.x, 0.1f * 1920 - 20, 0.1f * 1920 + 1);
         Assert.InRange(Run.Find("Game_1_Score").transform.position.y, 0.82f * 1080 - 10, 0.82f * 1080);
+        Assert.InRange(Run.Find("buttonNextLvls").transform.position.x, 0.9f * 1920, 0.9f * 1920 + 1);
 
         run.Steps("click backButton; click buttonBack; wait 3");
         Assert.True(Run.Find("Game_2_Button").transform.position.y > 1080);
+        Assert.True(Run.Find("buttonNextLvls").transform.position.x > 1920, "the next-levels button goes with the game list");
         Assert.InRange(Run.Find("buttonPlay").transform.position.y, 0.7f * 1080 - 1, 0.7f * 1080 + 40);
 
         run.Steps("click buttonPlay; wait 3; click Game_4_Button; wait 3");
