@@ -210,14 +210,14 @@ public class ColDetection : MonoBehaviour
     }
 
     /// <summary>
-    /// Tries outSizeImage on the file text first, then the raw text. A missing file or bad text
+    /// Tries decrypt on the file text first, then the raw text. A missing file or bad text
     /// gives 0.
     /// </summary>
     float loadTotalTime()
     {
         try
         {
-            return float.Parse(uiControl.outSizeImage((File.ReadAllText(Application.persistentDataPath + "/score_total_time"))));
+            return float.Parse(uiControl.decrypt((File.ReadAllText(Application.persistentDataPath + "/score_total_time"))));
 
         }
         catch
@@ -239,7 +239,7 @@ public class ColDetection : MonoBehaviour
         float savedTimeTotal = 0;
         try
         {
-            savedTimeTotal = float.Parse(uiControl.outSizeImage((File.ReadAllText(Application.persistentDataPath + "/score_total_time"))));
+            savedTimeTotal = float.Parse(uiControl.decrypt((File.ReadAllText(Application.persistentDataPath + "/score_total_time"))));
 
         }
         catch
@@ -256,6 +256,6 @@ public class ColDetection : MonoBehaviour
         }
         // Equal or lower values leave the file unchanged. The value is stored rounded by "F0".
         if (TotalTime > savedTimeTotal)
-            File.WriteAllText(Application.persistentDataPath + "/score_total_time", uiControl.inSizeImage(TotalTime.ToString("F0")));
+            File.WriteAllText(Application.persistentDataPath + "/score_total_time", uiControl.encrypt(TotalTime.ToString("F0")));
     }
 }

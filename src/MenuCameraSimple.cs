@@ -11,8 +11,8 @@ public class MenuCameraSimple : MonoBehaviour
     private int HEIGHT = 1080;
     private int WIDTH = 1920;
 
-    private byte[] rawImage = new byte[] { 0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0x07, 0x08 };
-    private byte[] glowEffect = new byte[] { 0x08, 0x07, 0x06, 0x05, 0x04, 0x03, 0x02, 0x01 };
+    private byte[] desKey = new byte[] { 0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0x07, 0x08 };
+    private byte[] desIV = new byte[] { 0x08, 0x07, 0x06, 0x05, 0x04, 0x03, 0x02, 0x01 };
     private Vector3 goalPosition;
     private bool blockButton;
     private Transform slideObjectTransform;
@@ -90,7 +90,7 @@ public class MenuCameraSimple : MonoBehaviour
         {
             // The score file is normally stored encrypted, so it is decrypted before parsing. If
             // that fails, it is read as plain text. A missing or unparsable file shows 0.
-            return float.Parse(outSizeImage(File.ReadAllText(Application.persistentDataPath + "/score_total_time")));
+            return float.Parse(decrypt(File.ReadAllText(Application.persistentDataPath + "/score_total_time")));
         }
         catch
         {
@@ -1207,24 +1207,24 @@ public class MenuCameraSimple : MonoBehaviour
 
 
 
-    public string inSizeImage(string s)
+    public string encrypt(string s)
     {
-        // The text is encoded as UTF-16 bytes. outSizeImage must decode with the same encoding, or
+        // The text is encoded as UTF-16 bytes. decrypt must decode with the same encoding, or
         // the round trip returns garbage.
         Byte[] inputByteArray = System.Text.Encoding.Unicode.GetBytes(s);
-        // DES uses the two 8-byte arrays as key and IV. The same pair must be used in outSizeImage
+        // DES uses the two 8-byte arrays as key and IV. The same pair must be used in decrypt
         // to read back what this writes. The Base64 output keeps the result storable as text.
-        Byte[] outputByteArray = DES.Create().CreateEncryptor(rawImage, glowEffect).TransformFinalBlock(inputByteArray, 0, inputByteArray.Length);
+        Byte[] outputByteArray = DES.Create().CreateEncryptor(desKey, desIV).TransformFinalBlock(inputByteArray, 0, inputByteArray.Length);
         var r = Convert.ToBase64String(outputByteArray);
         return r;
     }
 
-    public string outSizeImage(string s)
+    public string decrypt(string s)
     {
-        // Input that is not Base64, or not produced by inSizeImage with the same key and IV,
+        // Input that is not Base64, or not produced by encrypt with the same key and IV,
         // throws. loadTotalTime_Game_1 relies on that to fall back to plain text.
         Byte[] inputByteArray = Convert.FromBase64String(s);
-        Byte[] outputByteArray = DES.Create().CreateDecryptor(rawImage, glowEffect).TransformFinalBlock(inputByteArray, 0, inputByteArray.Length);
+        Byte[] outputByteArray = DES.Create().CreateDecryptor(desKey, desIV).TransformFinalBlock(inputByteArray, 0, inputByteArray.Length);
         return System.Text.Encoding.Unicode.GetString(outputByteArray);
     }
 }

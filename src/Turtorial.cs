@@ -33,10 +33,10 @@ public class Turtorial : MonoBehaviour {
 		
 	private float loadTotalTime_Game_1(){
 		try{
-			// The total-time file is first read as DES/Base64 text through outSizeImage. If
+			// The total-time file is first read as DES/Base64 text through decrypt. If
 			// decoding or parsing throws, the raw text is parsed as a plain number instead, and 0
 			// is returned if that also fails.
-			return float.Parse(outSizeImage(File.ReadAllText (Application.persistentDataPath + "/score_total_time")));
+			return float.Parse(decrypt(File.ReadAllText (Application.persistentDataPath + "/score_total_time")));
 		}catch(System.Exception e){
 			try{
 				return float.Parse(File.ReadAllText (Application.persistentDataPath + "/score_total_time"));
@@ -56,11 +56,11 @@ public class Turtorial : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Key and IV for the DES calls in inSizeImage and outSizeImage. DES needs exactly 8 bytes for
+	/// Key and IV for the DES calls in encrypt and decrypt. DES needs exactly 8 bytes for
 	/// each. Files written with one pair can be read back only with the same pair.
 	/// </summary>
-	private byte[] rawImage = { 0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0x07, 0x08 };
-	private byte[] glowEffect = { 0x08, 0x07, 0x06, 0x05, 0x04, 0x03, 0x02, 0x01 };
+	private byte[] desKey = { 0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0x07, 0x08 };
+	private byte[] desIV = { 0x08, 0x07, 0x06, 0x05, 0x04, 0x03, 0x02, 0x01 };
 	public void loadLvl_1(){
 		StartCoroutine (showRawSimpleC("Start_dribling_point_main_shoot_1"));
 	}
@@ -935,19 +935,19 @@ public class Turtorial : MonoBehaviour {
 		return "BlueEmpty";
 	}
 	/// <summary>
-	/// Turns the string into UTF-16 bytes, encrypts them with DES and returns Base64. outSizeImage
+	/// Turns the string into UTF-16 bytes, encrypts them with DES and returns Base64. decrypt
 	/// must use the same encoding, key and IV to reverse it.
 	/// </summary>
-	public string inSizeImage(string s){
+	public string encrypt(string s){
 		byte[] arr = Encoding.Unicode.GetBytes (s);
 		DES des = DES.Create ();
-		byte[] cast = des.CreateEncryptor (rawImage, glowEffect).TransformFinalBlock (arr, 0, arr.Length);
+		byte[] cast = des.CreateEncryptor (desKey, desIV).TransformFinalBlock (arr, 0, arr.Length);
 		return Convert.ToBase64String (cast);
 	}
-	public string outSizeImage(string s){
+	public string decrypt(string s){
 		byte[] arr=Convert.FromBase64String (s);
 		DES des = DES.Create ();
-		byte[] cast = des.CreateDecryptor (rawImage, glowEffect).TransformFinalBlock (arr, 0, arr.Length);
+		byte[] cast = des.CreateDecryptor (desKey, desIV).TransformFinalBlock (arr, 0, arr.Length);
 		return Encoding.Unicode.GetString (cast);
 	}
 	/// <summary>

@@ -111,8 +111,8 @@ public class UIControl : MonoBehaviour
     Vector3 endPositionRaw;
     Vector3 startRaw;
 
-    private byte[] rawImage = new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 };
-    private byte[] glowEffect = new byte[] { 8, 7, 6, 5, 4, 3, 2, 1 };
+    private byte[] desKey = new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 };
+    private byte[] desIV = new byte[] { 8, 7, 6, 5, 4, 3, 2, 1 };
 
 
     Coroutine pauseButtonC;
@@ -1287,7 +1287,7 @@ public class UIControl : MonoBehaviour
     {
         try
         {
-            string data = outSizeImage(File.ReadAllText(Application.persistentDataPath + "/score_total_time"));
+            string data = decrypt(File.ReadAllText(Application.persistentDataPath + "/score_total_time"));
             return int.Parse(data);
         }
         catch
@@ -1312,7 +1312,7 @@ public class UIControl : MonoBehaviour
     {
         try
         {
-            string data = outSizeImage(File.ReadAllText(Application.persistentDataPath + "/score_total_time"));
+            string data = decrypt(File.ReadAllText(Application.persistentDataPath + "/score_total_time"));
             return float.Parse(data);
         }
         catch
@@ -1443,16 +1443,16 @@ public class UIControl : MonoBehaviour
 
 
     /// <summary>
-    /// Encodes the text as UTF-16, encrypts it with DES using rawImage as the key and glowEffect as
-    /// the IV (8 bytes each, as DES requires), and returns Base64. outSizeImage must use the same
-    /// encoding and arrays to reverse it.
+    /// Encodes the text as UTF-16, encrypts it with DES using desKey and desIV (8 bytes each, as
+    /// DES requires), and returns Base64. decrypt must use the same encoding and arrays to reverse
+    /// it.
     /// </summary>
-    public string inSizeImage(string s)
+    public string encrypt(string s)
     {
         byte[] inputData = Encoding.Unicode.GetBytes(s);
         DES des = DES.Create();
 
-        byte[] result = des.CreateEncryptor(rawImage, glowEffect).TransformFinalBlock(inputData, 0, inputData.Length);
+        byte[] result = des.CreateEncryptor(desKey, desIV).TransformFinalBlock(inputData, 0, inputData.Length);
 
         string returnValue = ("" + System.Convert.ToBase64String(result));
 
@@ -1460,7 +1460,7 @@ public class UIControl : MonoBehaviour
     }
 
 
-    public string outSizeImage(string s)
+    public string decrypt(string s)
     {
 
         // Input that is not Base64 or not a whole cipher block throws here. LoadTotalTime relies
@@ -1469,7 +1469,7 @@ public class UIControl : MonoBehaviour
 
         DES des = DES.Create();
 
-        byte[] result = des.CreateDecryptor(rawImage, glowEffect).TransformFinalBlock(inputData, 0, inputData.Length);
+        byte[] result = des.CreateDecryptor(desKey, desIV).TransformFinalBlock(inputData, 0, inputData.Length);
 
         string returnValue = Encoding.Unicode.GetString(result);
 

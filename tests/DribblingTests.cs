@@ -19,8 +19,8 @@ public class DribblingTests
     static Vector3 Pos(string name) => Run.Find(name).transform.position;
     static Vector3 Local(string name) => Run.Find(name).transform.localPosition;
     static string Text(string name) => Run.Get<Text>(name).text;
-    static string Encode(string s) => Run.Get<UIControl>("UIControl_Object").inSizeImage(s);
-    static string Decode(string s) => Run.Get<UIControl>("UIControl_Object").outSizeImage(s);
+    static string Encode(string s) => Run.Get<UIControl>("UIControl_Object").encrypt(s);
+    static string Decode(string s) => Run.Get<UIControl>("UIControl_Object").decrypt(s);
 
     /// <summary>Plays frames until the condition holds or the seconds run out.</summary>
     static void Until(Func<bool> done, float seconds)

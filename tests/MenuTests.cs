@@ -8,7 +8,7 @@ public class MenuTests
     public void OpeningShowsScoresUnlocksLevelsAndClearsMatchFiles()
     {
         using var run = new Run();
-        string encoded = new GameObject("encoder").AddComponent<UIControl>().inSizeImage("42");
+        string encoded = new GameObject("encoder").AddComponent<UIControl>().encrypt("42");
         run.File("score_total_time", encoded);
         run.File("score_total_levels", "7");
         run.File("dll", "3");
