@@ -20,8 +20,8 @@ public class ColDetection : MonoBehaviour
     Coroutine bonusCoroutine;
     Coroutine showBonusCoroutine;
     Transform Score_plusTransform;
-    Vector3 Score_plusTransformStartLocale;
-    Vector3 Score_plusTransform_EndLocale;
+    Vector3 Score_plusTransformStartScale;
+    Vector3 Score_plusTransform_EndScale;
     Text Score_plusText;
     Text Score_mainText;
     Text LifesText;
@@ -55,8 +55,8 @@ public class ColDetection : MonoBehaviour
         Lifes = GameObject.Find("Lifes");
         Score_plusTransform = Score_plus.transform;
         // Scales with screen height: 0.5 at 480 pixels, 1.125 at 1080.
-        Score_plusTransformStartLocale = new Vector3(10f * Screen.height / 480, 10f * Screen.height / 480, 0) * 0.05f;
-        Score_plusTransform.localScale = Score_plusTransformStartLocale;
+        Score_plusTransformStartScale = new Vector3(10f * Screen.height / 480, 10f * Screen.height / 480, 0) * 0.05f;
+        Score_plusTransform.localScale = Score_plusTransformStartScale;
         Score_plusText = Score_plus.GetComponent<Text>();
         Score_mainText = Score_main.GetComponent<Text>();
         LifesText = Lifes.GetComponent<Text>();
@@ -109,12 +109,12 @@ public class ColDetection : MonoBehaviour
         Score_plusText.text = "+" + bonus.ToString("0");
         drm.scoreMain = drm.scoreMain + bonus;
         Score_plusTransform.localPosition = startBonusPosition;
-        Score_plusTransform.localScale = Score_plusTransformStartLocale;
+        Score_plusTransform.localScale = Score_plusTransformStartScale;
         // Stops at 99% of the drop because Lerp only approaches its target.
         while (Mathf.Abs(startBonusPosition.y) - Mathf.Abs(Score_plusTransform.localPosition.y) < paramForOffset_1 * 0.99f)
         {
             Score_plusTransform.localPosition = Vector3.Lerp(Score_plusTransform.localPosition, startBonusPosition + bonusOffset, Time.fixedDeltaTime * 3f);
-            Score_plusTransform.localScale = Vector3.Lerp(Score_plusTransform.localScale, Score_plusTransformStartLocale * 0.9f, Time.fixedDeltaTime * 2f);
+            Score_plusTransform.localScale = Vector3.Lerp(Score_plusTransform.localScale, Score_plusTransformStartScale * 0.9f, Time.fixedDeltaTime * 2f);
             yield return new WaitForEndOfFrame();
         }
         Score_plusText.enabled = false;

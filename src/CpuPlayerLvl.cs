@@ -149,11 +149,11 @@ public class CpuPlayerLvl : MonoBehaviour
 
     public void refreshValues() {
         int i = roundCheck();
-        int p1 = getCpuScore();
-        int p2 = getYouScore();
+        int cpuScore = getCpuScore();
+        int youScore = getYouScore();
         score = GameObject.Find("Score_main").GetComponent<Text>();
         // Shown as player:computer, e.g. "2:1".
-        score.text = p2 + ":" + p1;
+        score.text = youScore + ":" + cpuScore;
     }
     public int roundCheck()
     {

@@ -99,7 +99,7 @@ public class DrBMain : MonoBehaviour
         tpose = GameObject.Find("t-pose");
         tposeTransform = tpose.transform;
         tposeRotationSource = tposeTransform.eulerAngles;
-        tposeRotationOffest = new Vector3(0, 0, 5);
+        tposeRotationOffset = new Vector3(0, 0, 5);
         RFTransform = GameObject.Find("RF").transform;
         LFTransform = GameObject.Find("LF").transform;
         LHTransform = GameObject.Find("LH").transform;
@@ -710,7 +710,7 @@ public class DrBMain : MonoBehaviour
     public Vector3 targetPosLeft;
     public bool anime = false;
     private Vector3 tposeRotationSource;
-    private Vector3 tposeRotationOffest;
+    private Vector3 tposeRotationOffset;
     public bool lerpWorking = false;
     private Vector3 tposeDelta;
     public float scoreMain;
@@ -810,7 +810,7 @@ public class DrBMain : MonoBehaviour
 
         Vector3 rotateOffset = new Vector3();
         Vector3 rotateOffset_2 = new Vector3();
-        Vector3 offesetPosition_2 = new Vector3();
+        Vector3 offsetPosition_2 = new Vector3();
 
 
         rotateOffset = STATIC_STICK_UP;
@@ -818,18 +818,18 @@ public class DrBMain : MonoBehaviour
         rotateOffset = STATIC_STICK_ROTATE_RIGHT;
         mainBodyTransform.eulerAngles = mainBodyTransform.eulerAngles + rotateOffset;
         rotateOffset_2 = STATIC_STICK_ROTATE_DOWN;
-        offesetPosition_2 = STATIC_STICK_DOWN;
+        offsetPosition_2 = STATIC_STICK_DOWN;
         // Applies the full right-stick pose step by step so that puckDeltaRight can be sampled in
         // that pose, then undoes the same steps in reverse order. The stick ends in the left pose,
         // which matches leftByPuck starting as true.
         mainBodyTransform.eulerAngles = mainBodyTransform.eulerAngles + rotateOffset_2;
-        mainBodyTransform.position = mainBodyTransform.position + offesetPosition_2;
+        mainBodyTransform.position = mainBodyTransform.position + offsetPosition_2;
 
         puckDeltaRight = mainBodyTransform.localPosition - puckTransform.localPosition;
 
         rotateOffset_2 = STATIC_STICK_ROTATE_DOWN;
-        offesetPosition_2 = STATIC_STICK_DOWN;
-        mainBodyTransform.position = mainBodyTransform.position - offesetPosition_2;
+        offsetPosition_2 = STATIC_STICK_DOWN;
+        mainBodyTransform.position = mainBodyTransform.position - offsetPosition_2;
         mainBodyTransform.eulerAngles = mainBodyTransform.eulerAngles - rotateOffset_2;
         rotateOffset = STATIC_STICK_ROTATE_RIGHT;
         mainBodyTransform.eulerAngles = mainBodyTransform.eulerAngles - rotateOffset;

@@ -91,7 +91,7 @@ public class Dribling_main : MonoBehaviour
 
     
     private Vector3 tposeRotationSource;
-    private Vector3 tposeRotationOffest;
+    private Vector3 tposeRotationOffset;
     private Vector3 tposeDelta;
 
     private float offsetForboots = 0.25f;
@@ -149,7 +149,7 @@ public class Dribling_main : MonoBehaviour
         tpose = GameObject.Find("t-pose");
         tposeTransform = tpose.transform;
         tposeRotationSource = tposeTransform.eulerAngles;
-        tposeRotationOffest = new Vector3(0, 0, 5);
+        tposeRotationOffset = new Vector3(0, 0, 5);
 
         RFTransform = GameObject.Find("RF").transform;
         LFTransform = GameObject.Find("LF").transform;

@@ -193,9 +193,9 @@ Vector3 startPosition_9;
 	{
 		// One burst effect per lane, created once at the lane's start and replayed every round
 		// instead of being instantiated again.
-		Object pPrefab_B = Resources.Load("boom_2");
-		GameObject bum = (GameObject) Instantiate(pPrefab_B, startPosition_1, Quaternion.identity);
-		ParticleSystem bumP = bum.GetComponent<ParticleSystem>();
+		Object boomPrefab = Resources.Load("boom_2");
+		GameObject boom = (GameObject) Instantiate(boomPrefab, startPosition_1, Quaternion.identity);
+		ParticleSystem boomParticles = boom.GetComponent<ParticleSystem>();
 		while(true)
 		{
 			// Only this lane recomputes Speed. Lanes 2-9 read the shared value this loop last
@@ -228,15 +228,15 @@ Vector3 startPosition_9;
 			
 			// The puck reappears with its burst 0.5 s before the next wait runs out: `time` is
 			// taken again from the vectorLine drawn above, which that wait uses.
-			StartCoroutine(showNewPuck(mr1, bumP, time - 0.5f));
+			StartCoroutine(showNewPuck(mr1, boomParticles, time - 0.5f));
 		}
 	}
 	
 	IEnumerator newPuck_2()
 	{
-		Object pPrefab_B = Resources.Load("boom_2");
-		GameObject bum = (GameObject) Instantiate(pPrefab_B, startPosition_2, Quaternion.identity);
-		ParticleSystem bumP = bum.GetComponent<ParticleSystem>();
+		Object boomPrefab = Resources.Load("boom_2");
+		GameObject boom = (GameObject) Instantiate(boomPrefab, startPosition_2, Quaternion.identity);
+		ParticleSystem boomParticles = boom.GetComponent<ParticleSystem>();
 		while(true)
 		{
 			// This lane's time has no +2 and equals the wait below while timeN stays 100. At Speed
@@ -260,16 +260,16 @@ Vector3 startPosition_9;
 
 
 			
-			StartCoroutine(showNewPuck(mr2, bumP, time - 0.5f));
+			StartCoroutine(showNewPuck(mr2, boomParticles, time - 0.5f));
 
 		}
 	}
 	
 	IEnumerator newPuck_3()
 	{
-		Object pPrefab_B = Resources.Load("boom_2");
-		GameObject bum = (GameObject) Instantiate(pPrefab_B, startPosition_3, Quaternion.identity);
-		ParticleSystem bumP = bum.GetComponent<ParticleSystem>();
+		Object boomPrefab = Resources.Load("boom_2");
+		GameObject boom = (GameObject) Instantiate(boomPrefab, startPosition_3, Quaternion.identity);
+		ParticleSystem boomParticles = boom.GetComponent<ParticleSystem>();
 		while(true)
 		{
 			float time = timeNextPuck * 2 / vectorLine_3.x * timeN/Speed;
@@ -289,7 +289,7 @@ Vector3 startPosition_9;
 			time = timeNextPuck * 2 / vectorLine_3.x * timeN/Speed;
 
 			
-			StartCoroutine(showNewPuck(mr3, bumP, time - 0.5f));
+			StartCoroutine(showNewPuck(mr3, boomParticles, time - 0.5f));
 
 		}
 	}
@@ -297,9 +297,9 @@ Vector3 startPosition_9;
 	
 	IEnumerator newPuck_4()
 	{
-		Object pPrefab_B = Resources.Load("boom_2");
-		GameObject bum = (GameObject) Instantiate(pPrefab_B, startPosition_4, Quaternion.identity);
-		ParticleSystem bumP = bum.GetComponent<ParticleSystem>();
+		Object boomPrefab = Resources.Load("boom_2");
+		GameObject boom = (GameObject) Instantiate(boomPrefab, startPosition_4, Quaternion.identity);
+		ParticleSystem boomParticles = boom.GetComponent<ParticleSystem>();
 		while(true)
 		{
 			float time = timeNextPuck * 2 / vectorLine_4.x * timeN/Speed;
@@ -319,16 +319,16 @@ Vector3 startPosition_9;
 			time = timeNextPuck * 2 / vectorLine_4.x * timeN/Speed;
 
 			
-			StartCoroutine(showNewPuck(mr4, bumP, time - 0.5f));
+			StartCoroutine(showNewPuck(mr4, boomParticles, time - 0.5f));
 
 		}
 	}
 	
 	IEnumerator newPuck_5()
 	{
-		Object pPrefab_B = Resources.Load("boom_2");
-		GameObject bum = (GameObject) Instantiate(pPrefab_B, startPosition_5, Quaternion.identity);
-		ParticleSystem bumP = bum.GetComponent<ParticleSystem>();
+		Object boomPrefab = Resources.Load("boom_2");
+		GameObject boom = (GameObject) Instantiate(boomPrefab, startPosition_5, Quaternion.identity);
+		ParticleSystem boomParticles = boom.GetComponent<ParticleSystem>();
 		while(true)
 		{
 			float time = timeNextPuck * 2 / vectorLine_5.x * timeN/Speed;
@@ -348,16 +348,16 @@ Vector3 startPosition_9;
 			time = timeNextPuck * 2 / vectorLine_5.x * timeN/Speed;
 
 			
-			StartCoroutine(showNewPuck(mr5, bumP, time - 0.5f));
+			StartCoroutine(showNewPuck(mr5, boomParticles, time - 0.5f));
 
 		}
 	}
 	
 	IEnumerator newPuck_6()
 	{
-		Object pPrefab_B = Resources.Load("boom_2");
-		GameObject bum = (GameObject) Instantiate(pPrefab_B, startPosition_6, Quaternion.identity);
-		ParticleSystem bumP = bum.GetComponent<ParticleSystem>();
+		Object boomPrefab = Resources.Load("boom_2");
+		GameObject boom = (GameObject) Instantiate(boomPrefab, startPosition_6, Quaternion.identity);
+		ParticleSystem boomParticles = boom.GetComponent<ParticleSystem>();
 		while(true)
 		{
 			float time = timeNextPuck * 2 / vectorLine_6.x * timeN/Speed;
@@ -376,16 +376,16 @@ Vector3 startPosition_9;
 			time = timeNextPuck * 2 / vectorLine_6.x * timeN/Speed;
 			
 			
-			StartCoroutine(showNewPuck(mr6, bumP, time - 0.5f));
+			StartCoroutine(showNewPuck(mr6, boomParticles, time - 0.5f));
 
 		}
 	}
 	
 	IEnumerator newPuck_7()
 	{
-		Object pPrefab_B = Resources.Load("boom_2");
-		GameObject bum = (GameObject) Instantiate(pPrefab_B, startPosition_7, Quaternion.identity);
-		ParticleSystem bumP = bum.GetComponent<ParticleSystem>();
+		Object boomPrefab = Resources.Load("boom_2");
+		GameObject boom = (GameObject) Instantiate(boomPrefab, startPosition_7, Quaternion.identity);
+		ParticleSystem boomParticles = boom.GetComponent<ParticleSystem>();
 		while(true)
 		{
 			float time = timeNextPuck * 2 / vectorLine_7.x * timeN/Speed;
@@ -405,16 +405,16 @@ Vector3 startPosition_9;
 			time = timeNextPuck * 2 / vectorLine_7.x * timeN/Speed;
 
 			
-			StartCoroutine(showNewPuck(mr7, bumP, time - 0.5f));
+			StartCoroutine(showNewPuck(mr7, boomParticles, time - 0.5f));
 
 		}
 	}
 	
 	IEnumerator newPuck_8()
 	{
-		Object pPrefab_B = Resources.Load("boom_2");
-		GameObject bum = (GameObject) Instantiate(pPrefab_B, startPosition_8, Quaternion.identity);
-		ParticleSystem bumP = bum.GetComponent<ParticleSystem>();
+		Object boomPrefab = Resources.Load("boom_2");
+		GameObject boom = (GameObject) Instantiate(boomPrefab, startPosition_8, Quaternion.identity);
+		ParticleSystem boomParticles = boom.GetComponent<ParticleSystem>();
 		while(true)
 		{
 			float time = timeNextPuck * 2 / vectorLine_8.x * timeN/Speed;
@@ -434,16 +434,16 @@ Vector3 startPosition_9;
 			time = timeNextPuck * 2 / vectorLine_8.x * timeN/Speed;
 
 			
-			StartCoroutine(showNewPuck(mr8, bumP, time - 0.5f));
+			StartCoroutine(showNewPuck(mr8, boomParticles, time - 0.5f));
 
 		}
 	}
 	
 	IEnumerator newPuck_9()
 	{
-		Object pPrefab_B = Resources.Load("boom_2");
-		GameObject bum = (GameObject) Instantiate(pPrefab_B, startPosition_9, Quaternion.identity);
-		ParticleSystem bumP = bum.GetComponent<ParticleSystem>();
+		Object boomPrefab = Resources.Load("boom_2");
+		GameObject boom = (GameObject) Instantiate(boomPrefab, startPosition_9, Quaternion.identity);
+		ParticleSystem boomParticles = boom.GetComponent<ParticleSystem>();
 		while(true)
 		{
 			float time = timeNextPuck * 2 / vectorLine_9.x * timeN/Speed;
@@ -462,7 +462,7 @@ Vector3 startPosition_9;
 			puck_9.GetComponent<Rigidbody>().AddForce(vectorLine_9 * Speed);
 			time = timeNextPuck * 2 / vectorLine_9.x * timeN/Speed;
 			
-			StartCoroutine(showNewPuck(mr9, bumP, time - 0.5f));
+			StartCoroutine(showNewPuck(mr9, boomParticles, time - 0.5f));
 
 		}
 	}
@@ -479,10 +479,10 @@ Vector3 startPosition_9;
 	/// <summary>
 	/// After the delay, replays the lane's burst and makes the puck visible again.
 	/// </summary>
-	IEnumerator showNewPuck(MeshRenderer mr, ParticleSystem bumP, float time)
+	IEnumerator showNewPuck(MeshRenderer mr, ParticleSystem boomParticles, float time)
 	{
 		yield return new WaitForSeconds( time );
-		bumP.Play();
+		boomParticles.Play();
 		mr.enabled = true;
 		
 	}

@@ -38,10 +38,10 @@ public class IkBMain : MonoBehaviour
     Vector3 offsetTarget = new Vector3(-5,0,0);
 
     Vector3 offset_2018 = new Vector3(0,0,2);
-    Vector3 offset_2019 = new Vector3(0,-1,0);
+    Vector3 goalLookOffset = new Vector3(0,-1,0);
 
-    Vector3 tempQ = new Vector3(0,0.9f,0);
-    Vector3 tempR = new Vector3(0,0,0.5f);
+    Vector3 footTargetOffset = new Vector3(0,0.9f,0);
+    Vector3 rightFootTargetOffset = new Vector3(0,0,0.5f);
 
     Vector3 cameraOneStateOffset = new Vector3(2,1,0);
     Vector3 cameraTwoStateOffset = new Vector3(-3,0.5f,3);
@@ -402,7 +402,7 @@ public class IkBMain : MonoBehaviour
 
                 camera_transform.position = pos;
 
-                targetRotation = Quaternion.LookRotation(goal.position + offset_2019  - camera_transform.position);
+                targetRotation = Quaternion.LookRotation(goal.position + goalLookOffset  - camera_transform.position);
                 camera_transform.rotation = Quaternion.Lerp(camera_transform.rotation, targetRotation , Time.deltaTime);
 
                 // Keeps the last non-zero input.
@@ -439,13 +439,13 @@ public class IkBMain : MonoBehaviour
     void FixedUpdate()
     {
         
-        // Foot aim targets are offset points near pto; left and right differ by tempR so the feet
-        // do not point at the same spot.
-        Quaternion footRotation = Quaternion.LookRotation(pto.localPosition + tempQ - LF.position);
+        // Foot aim targets are offset points near pto; left and right differ by
+        // rightFootTargetOffset so the feet do not point at the same spot.
+        Quaternion footRotation = Quaternion.LookRotation(pto.localPosition + footTargetOffset - LF.position);
         // Mixes raw components of two quaternions without normalising; the clamp keeps the taken
         // calf component between 0 and 1.
         leftFQ = new Quaternion(Mathf.Clamp(-flTR.rotation.x, 0, 1), footRotation.y ,footRotation.z ,footRotation.w);
-        footRotation = Quaternion.LookRotation(pto.localPosition + tempQ + tempR - RF.position);
+        footRotation = Quaternion.LookRotation(pto.localPosition + footTargetOffset + rightFootTargetOffset - RF.position);
         rightFQ = new Quaternion(footRotation.x ,footRotation.y ,Mathf.Clamp(frTR.rotation.x, 0, 1),footRotation.w);
     }
 
@@ -474,15 +474,15 @@ public class IkBMain : MonoBehaviour
         float totalTime = 3f; // count down time for player
 
        
-        Text lifeText = GameObject.Find("ShootOut").GetComponent<Text>();
-        lifeText.text = totalTime.ToString("F1");
+        Text timeOutText = GameObject.Find("ShootOut").GetComponent<Text>();
+        timeOutText.text = totalTime.ToString("F1");
 
         // for player lose bool
         bool zeroed = false;
             
         while(totalTime > 0)
         {
-            lifeText.text = totalTime.ToString("F1");
+            timeOutText.text = totalTime.ToString("F1");
             
             // Leaving here also skips hideTimeOutText, so the text's hiding is left to other code.
             if(staticValues.shootPressedOut)
@@ -495,7 +495,7 @@ public class IkBMain : MonoBehaviour
             yield return new WaitForFixedUpdate(); // end count down
         }
 
-        lifeText.text = 0.ToString("F1");
+        timeOutText.text = 0.ToString("F1");
 
         hideTimeOutText();
         
@@ -541,9 +541,9 @@ public class IkBMain : MonoBehaviour
 
                 staticValues.speed = 0.1f;
                 // Hides the right joystick images so they cannot be used during the shootout.
-                Image[] lobjImage = GameObject.Find("JoystickRight").GetComponentsInChildren<Image>();
+                Image[] joystickImages = GameObject.Find("JoystickRight").GetComponentsInChildren<Image>();
 
-                foreach(Image image in lobjImage)
+                foreach(Image image in joystickImages)
                 {
                     image.enabled = false;
                 }

@@ -23,7 +23,7 @@ public class MenuCamera : MonoBehaviour
 	Vector3 toRotate_1;
 	Vector3 startRaw;
 	bool isPress;
-	bool moving;
+	bool hasHit;
 
 
 	Vector2 firstPressPos;
@@ -135,13 +135,13 @@ public class MenuCamera : MonoBehaviour
 			// The raycast happens on release, so the press is taken from where the finger lifts.
 			Ray ray = camera.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit= new RaycastHit();
-			moving=Physics.Raycast(ray,out hit);
+			hasHit=Physics.Raycast(ray,out hit);
 			if(!blockButton){
 				
 				// Accepts presses only within about 10 degrees of 0, 90, 180 or 270. eulerAngles.y
 				// is never negative, so the front is taken on both sides of 0 as below 10 or above
 				// 350.
-				if(moving&(arena_transform.eulerAngles.y<280&arena_transform.eulerAngles.y>260||(arena_transform.eulerAngles.y<10||arena_transform.eulerAngles.y>350)||arena_transform.eulerAngles.y>80&arena_transform.eulerAngles.y<100||arena_transform.eulerAngles.y<190&arena_transform.eulerAngles.y>170)){
+				if(hasHit&(arena_transform.eulerAngles.y<280&arena_transform.eulerAngles.y>260||(arena_transform.eulerAngles.y<10||arena_transform.eulerAngles.y>350)||arena_transform.eulerAngles.y>80&arena_transform.eulerAngles.y<100||arena_transform.eulerAngles.y<190&arena_transform.eulerAngles.y>170)){
 					
 					go=hit.transform.gameObject;
 					
@@ -224,8 +224,8 @@ public class MenuCamera : MonoBehaviour
 	}
 
 	IEnumerator buttonPushDown(Transform bt,Vector3 endPosition,string scene){
-		GameObject colorObj=GameObject.Find("startQuad");
-		Renderer color=colorObj.GetComponent<Renderer>();
+		GameObject startQuad=GameObject.Find("startQuad");
+		Renderer startQuadRenderer=startQuad.GetComponent<Renderer>();
 		// The pressing flag stops repeated taps from starting a second press, and it is never
 		// cleared because the scene is then reloaded.
 		if(pressing){
@@ -244,7 +244,7 @@ public class MenuCamera : MonoBehaviour
 			yield return new WaitForEndOfFrame();
 		}
 		bt.localPosition=_endPosition;
-		color.material.color=Color.green;
+		startQuadRenderer.material.color=Color.green;
 		yield return new WaitForSeconds(0.5f);
 		StartCoroutine(showRawSimpleC(scene));
 		

@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 /// Goal2, then slow motion.
 /// </summary>
 public class StartFinish : MonoBehaviour {
-    bool pora;
+    bool turnCamera;
     GameObject goal2, body, camera, puck, arrow, staff;
     float distance;
     GameObject slider_L, slider_R, shot_UI;
@@ -29,14 +29,14 @@ public class StartFinish : MonoBehaviour {
         slider_R.transform.position = new Vector3(Screen.width + 100, Screen.height / 2, 0f);
         shot_UI.transform.position = new Vector3(Screen.width / 2, Screen.height + 100, 0f);
         goal2 = GameObject.Find("Goal2");
-        pora = false;
+        turnCamera = false;
         body = GameObject.Find("MainBody");
         camera = GameObject.Find("MainCamera");
     }
 
     // Update is called once per frame
     void Update() {
-        if (pora) {
+        if (turnCamera) {
             Quaternion targetRotation;
             targetRotation = Quaternion.LookRotation(goal2.transform.position + new Vector3(-20f, -10f, 0f) - camera.transform.position);
             // Turns by a frame-rate-scaled fraction of the remaining angle, about 0.008 at 60 fps,
@@ -97,7 +97,7 @@ public class StartFinish : MonoBehaviour {
 
     IEnumerator minPause() {
         yield return new WaitForSeconds(0.1f);
-        pora = true;
+        turnCamera = true;
         Destroy(this.gameObject.GetComponent<BoxCollider>());
         GameObject arrow;
         arrow = GameObject.Find("arrow");

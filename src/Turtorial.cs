@@ -202,9 +202,9 @@ public class Turtorial : MonoBehaviour {
 			slides[i-1].localScale = new Vector3(slides[i-1].localScale.x * Screen.width / (WIDTH), slides[i-1].localScale.y * Screen.height / (HEIGHT), 0);
 			slides [i-1].position = slideStart;
 		}
-		Transform texX = GameObject.Find ("TurText").transform;
-		texX.localScale = new Vector3(texX.localScale.x * Screen.width / (WIDTH), texX.localScale.y * Screen.height / (HEIGHT), 0);
-		texX.position = new Vector3 (Screen.width * 0.5f, Screen.height*0.95f, 0);
+		Transform turText = GameObject.Find ("TurText").transform;
+		turText.localScale = new Vector3(turText.localScale.x * Screen.width / (WIDTH), turText.localScale.y * Screen.height / (HEIGHT), 0);
+		turText.position = new Vector3 (Screen.width * 0.5f, Screen.height*0.95f, 0);
 
 		game_2Score = GameObject.Find ("Game_2_Score").transform;
 		this.game_2Score.localScale = new Vector3 (this.game_2Score.localScale.x*Screen.width/WIDTH, this.game_2Score.localScale.y*Screen.height/HEIGHT,0);

@@ -408,9 +408,9 @@ public class UIControl : MonoBehaviour
             ShootButtonTransform.position = ShootButton_startPosition;
             ShootButtonTransform.localScale = new Vector3(ShootButtonTransform.localScale.x * 0.2f * Screen.height/480, ShootButtonTransform.localScale.y * 0.2f * Screen.height / 480, 0);
 
-            GameObject handleLeft = GameObject.Find("HandleLeft");
-            Animation anim = handleLeft.GetComponent<Animation>();
-            Transform tr = handleLeft.transform;
+            GameObject handle = GameObject.Find("HandleLeft");
+            Animation anim = handle.GetComponent<Animation>();
+            Transform tr = handle.transform;
 
             // The looping legacy clips pulse each handle's scale up by 10% on the left and 5% on
             // the right and back over one second. They start from the scale the handle has at this
@@ -431,9 +431,9 @@ public class UIControl : MonoBehaviour
             anim.Play("play");
 
 
-            handleLeft = GameObject.Find("HandleRight");
-            anim = handleLeft.GetComponent<Animation>();
-            tr = handleLeft.transform;
+            handle = GameObject.Find("HandleRight");
+            anim = handle.GetComponent<Animation>();
+            tr = handle.transform;
 
             clip = new AnimationClip();
             clip.legacy = true;
@@ -501,13 +501,13 @@ public class UIControl : MonoBehaviour
         if (SceneManager.GetActiveScene().name.Contains("bullit"))
         {
             nextRStart = new Vector3(Screen.width * 0.8f, Screen.height * 0.2f,0);
-            nexrREnd = new Vector3(Screen.width * 2, Screen.height * 0.2f, 0);
+            nextREnd = new Vector3(Screen.width * 2, Screen.height * 0.2f, 0);
 
             ScoreMain_startPosition = new Vector3(-Screen.width / 2.5f, Screen.height / 2.8f, 0);
 
             nextRound = GameObject.Find("NextRound");
             nextRound.transform.localScale = new Vector3(nextRound.transform.localScale.x * 0.3f * Screen.height / 480, nextRound.transform.localScale.y * 0.3f * Screen.height / 480, 0);
-            nextRound.transform.position = nexrREnd;
+            nextRound.transform.position = nextREnd;
             nextRound.SetActive(false);
         }
 
@@ -545,15 +545,15 @@ public class UIControl : MonoBehaviour
         // The congratulation message moves to the centre of the screen and is enlarged. The scale
         // multiplies the current one, so each call makes it larger again.
         nextRStart = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0);
-        nexrREnd = new Vector3(Screen.width * 1.5f, Screen.height * 0.5f, 0);
-        nextRound.transform.position = nexrREnd;
+        nextREnd = new Vector3(Screen.width * 1.5f, Screen.height * 0.5f, 0);
+        nextRound.transform.position = nextREnd;
         nextRound.transform.localScale = new Vector3(nextRound.transform.localScale.x * 0.6f * Screen.height / 480, nextRound.transform.localScale.y * 0.6f * Screen.height / 480, 0);
         StartCoroutine(showNextRound());
     }
 
 
     private Vector3 nextRStart;
-    private Vector3 nexrREnd;
+    private Vector3 nextREnd;
     public GameObject nextRound;
     /// <summary>
     /// Eases toward nextRStart by Time.deltaTime * 2 of the remaining distance each frame. That

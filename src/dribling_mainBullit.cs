@@ -88,7 +88,7 @@ public class Dribling_mainBullit : MonoBehaviour {
   private Vector3 STATIC_STICK_ROTATE_DOWN;
   private Vector3 STATIC_STICK_DOWN;
   private Vector3 tposeRotationSource;
-  private Vector3 tposeRotationOffest;
+  private Vector3 tposeRotationOffset;
   private Vector3 tposeDelta;
   private float offsetForboots;
   public float tposeStartY;
@@ -154,7 +154,7 @@ public class Dribling_mainBullit : MonoBehaviour {
     tposeTransform = tpose.transform;
 
     tposeRotationSource = tposeTransform.eulerAngles;
-    tposeRotationOffest = new Vector3(0, 0, 5f);
+    tposeRotationOffset = new Vector3(0, 0, 5f);
 
     RFTransform = GameObject.Find("RF").transform;
     LFTransform = GameObject.Find("LF").transform;
