@@ -76,8 +76,7 @@ Vector3 startPosition_9;
 		Speed = 80;
 		speedStart = 80;
 		
-		// Used in lane 1's wait and in every lane's reveal delay. Lanes 2-9 wait with a literal
-		// 100, so changing this does not change their waits.
+		// Used in every lane's wait and reveal delay.
 		timeN = 100;
 		
 		// Score_main must exist. newPuck_1 parses its text every round, and int.Parse throws on
@@ -239,11 +238,10 @@ Vector3 startPosition_9;
 		ParticleSystem boomParticles = boom.GetComponent<ParticleSystem>();
 		while(true)
 		{
-			// This lane's time has no +2 and equals the wait below while timeN stays 100. At Speed
-			// 80, x = 0.01 gives 5 s and x = 0.02 gives 2.5 s.
+			// This lane's time has no +2. At Speed 80, x = 0.01 gives 5 s and x = 0.02 gives 2.5 s.
 			float time = timeNextPuck * 2 / vectorLine_2.x * timeN/Speed;
 			
-			yield return new WaitForSeconds(timeNextPuck * 2 / vectorLine_2.x * 100/Speed);
+			yield return new WaitForSeconds(time);
 			// Lanes 1-3 share the left shooter, so any of them can trigger it.
 			if(!enemy_1_Animator.GetCurrentAnimatorStateInfo(0).IsName("HP_shooting"))
 			{
@@ -274,7 +272,7 @@ Vector3 startPosition_9;
 		{
 			float time = timeNextPuck * 2 / vectorLine_3.x * timeN/Speed;
 			
-			yield return new WaitForSeconds(timeNextPuck * 2 / vectorLine_3.x * 100/Speed);
+			yield return new WaitForSeconds(time);
 			if(!enemy_1_Animator.GetCurrentAnimatorStateInfo(0).IsName("HP_shooting"))
 			{
 				enemy_1_Animator.SetTrigger("shoot");
@@ -303,7 +301,7 @@ Vector3 startPosition_9;
 		while(true)
 		{
 			float time = timeNextPuck * 2 / vectorLine_4.x * timeN/Speed;
-			yield return new WaitForSeconds(timeNextPuck * 2 / vectorLine_4.x * 100/Speed);
+			yield return new WaitForSeconds(time);
 			// Lanes 4-6 share the middle shooter.
 			if(!enemy_2_Animator.GetCurrentAnimatorStateInfo(0).IsName("HP_shooting"))
 			{
@@ -333,7 +331,7 @@ Vector3 startPosition_9;
 		{
 			float time = timeNextPuck * 2 / vectorLine_5.x * timeN/Speed;
 			
-			yield return new WaitForSeconds(timeNextPuck * 2 / vectorLine_5.x *100/Speed);
+			yield return new WaitForSeconds(time);
 			if(!enemy_2_Animator.GetCurrentAnimatorStateInfo(0).IsName("HP_shooting"))
 			{
 				enemy_2_Animator.SetTrigger("shoot");
@@ -361,7 +359,7 @@ Vector3 startPosition_9;
 		while(true)
 		{
 			float time = timeNextPuck * 2 / vectorLine_6.x * timeN/Speed;
-			yield return new WaitForSeconds(timeNextPuck * 2 / vectorLine_6.x * 100/Speed);
+			yield return new WaitForSeconds(time);
 			if(!enemy_2_Animator.GetCurrentAnimatorStateInfo(0).IsName("HP_shooting"))
 			{
 				enemy_2_Animator.SetTrigger("shoot");
@@ -389,7 +387,7 @@ Vector3 startPosition_9;
 		while(true)
 		{
 			float time = timeNextPuck * 2 / vectorLine_7.x * timeN/Speed;
-			yield return new WaitForSeconds(timeNextPuck * 2 / vectorLine_7.x * 100/Speed);
+			yield return new WaitForSeconds(time);
 			// Lanes 7-9 share the right shooter.
 			if(!enemy_3_Animator.GetCurrentAnimatorStateInfo(0).IsName("HP_shooting"))
 			{
@@ -419,7 +417,7 @@ Vector3 startPosition_9;
 		{
 			float time = timeNextPuck * 2 / vectorLine_8.x * timeN/Speed;
 			
-			yield return new WaitForSeconds(timeNextPuck * 2 / vectorLine_8.x * 100/Speed);
+			yield return new WaitForSeconds(time);
 			if(!enemy_3_Animator.GetCurrentAnimatorStateInfo(0).IsName("HP_shooting"))
 			{
 				enemy_3_Animator.SetTrigger("shoot");
@@ -448,7 +446,7 @@ Vector3 startPosition_9;
 		{
 			float time = timeNextPuck * 2 / vectorLine_9.x * timeN/Speed;
 			
-			yield return new WaitForSeconds(timeNextPuck * 2 / vectorLine_9.x * 100/Speed);
+			yield return new WaitForSeconds(time);
 			if(!enemy_3_Animator.GetCurrentAnimatorStateInfo(0).IsName("HP_shooting"))
 			{
 				enemy_3_Animator.SetTrigger("shoot");

@@ -237,7 +237,7 @@ public class MenuCameraSimple : MonoBehaviour
         lvlsTransform = GameObject.Find("Lvls").GetComponent<Transform>();
         // Scale is relative to the 1920x1080 layout the scene was built for. At 1280x720 both axes
         // shrink to about 0.667 of their authored size.
-        lvlsTransform.localScale = new Vector3(lvlsTransform.localScale.x * Screen.width / 1920, lvlsTransform.localScale.y * Screen.height / 1080, 0);
+        lvlsTransform.localScale = new Vector3(lvlsTransform.localScale.x * Screen.width / WIDTH, lvlsTransform.localScale.y * Screen.height / HEIGHT, 0);
         lvls_startPosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
         // Twice the screen height puts the panel above the top edge, which is its hidden rest
         // position.
@@ -249,7 +249,7 @@ public class MenuCameraSimple : MonoBehaviour
         try
         {
             lvlsTransformGoal = GameObject.Find("Lvls_Goal").GetComponent<Transform>();
-            lvlsTransformGoal.localScale = new Vector3(lvlsTransformGoal.localScale.x * Screen.width / 1920, lvlsTransformGoal.localScale.y * Screen.height / 1080, 0);
+            lvlsTransformGoal.localScale = new Vector3(lvlsTransformGoal.localScale.x * Screen.width / WIDTH, lvlsTransformGoal.localScale.y * Screen.height / HEIGHT, 0);
             // Both level panels share the same start and end positions. They are recomputed here
             // with identical values.
             lvls_startPosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);

@@ -282,7 +282,7 @@ public class Turtorial : MonoBehaviour {
 		slideObjectTransform.position = startRaw;
 		// The scale is taken once here so that showRawSimpleC can restore the cover image to full
 		// size later.
-		targetScale = new Vector3(slideObjectTransform.localScale.x * Screen.width / 1920, slideObjectTransform.localScale.y * Screen.height / 1080, 0);
+		targetScale = new Vector3(slideObjectTransform.localScale.x * Screen.width / WIDTH, slideObjectTransform.localScale.y * Screen.height / HEIGHT, 0);
 		slideObjectTransform.localScale = targetScale;
 		// The cover stays up for 2 seconds while the music fades in. It is then hidden by zero
 		// scale and the back button appears.

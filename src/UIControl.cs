@@ -492,7 +492,7 @@ public class UIControl : MonoBehaviour
         slideObjectTransform = slideObject.transform;
         // The fade overlay is scaled against a 1920x1080 reference and starts covering the screen.
         // hideRawSimpleC then removes it.
-        targetScale = new Vector3(slideObjectTransform.localScale.x * Screen.width / 1920, slideObjectTransform.localScale.y * Screen.height / 1080, 0);
+        targetScale = new Vector3(slideObjectTransform.localScale.x * Screen.width / WIDTH, slideObjectTransform.localScale.y * Screen.height / HEIGHT, 0);
         slideObjectTransform.localScale = targetScale;
         StartCoroutine(hideRawSimpleC());
 
