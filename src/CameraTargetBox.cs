@@ -29,7 +29,7 @@ public class CameraTargetBox : MonoBehaviour {
     /// Aims at the position target from here on, with both lerps slowed to 30%.
     /// </summary>
     public void setMainPlayerRotation () {
-        offsetRotation = Vector3.zero + new Vector3(0f, -0.5f, 0.6f);
+        offsetRotation = new Vector3(0f, -0.5f, 0.6f);
         targetRotation = targetPosition;
         N = 0.3f;
     }

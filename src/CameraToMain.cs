@@ -15,7 +15,7 @@ public class CameraToMain : MonoBehaviour
         offset = new Vector3(0, 1, 0);
         // Start overwrites any inspector values: offset becomes (0,1,0) and targetOffset becomes
         // zero.
-        targetOffset = new Vector3(00f, 0f, 0f);
+        targetOffset = new Vector3(0f, 0f, 0f);
 
     }
 

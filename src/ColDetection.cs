@@ -217,7 +217,7 @@ public class ColDetection : MonoBehaviour
     {
         try
         {
-            return float.Parse(uiControl.decrypt((File.ReadAllText(Application.persistentDataPath + "/score_total_time"))));
+            return float.Parse(uiControl.decrypt(File.ReadAllText(Application.persistentDataPath + "/score_total_time")));
 
         }
         catch
@@ -239,7 +239,7 @@ public class ColDetection : MonoBehaviour
         float savedTimeTotal = 0;
         try
         {
-            savedTimeTotal = float.Parse(uiControl.decrypt((File.ReadAllText(Application.persistentDataPath + "/score_total_time"))));
+            savedTimeTotal = float.Parse(uiControl.decrypt(File.ReadAllText(Application.persistentDataPath + "/score_total_time")));
 
         }
         catch

@@ -160,8 +160,7 @@ public class CpuPlayerLvl : MonoBehaviour
         // A missing or unreadable file means the first round.
         try
         {
-            int i = int.Parse(File.ReadAllText(Application.persistentDataPath + "/bullitRound"));
-            return i;
+            return int.Parse(File.ReadAllText(Application.persistentDataPath + "/bullitRound"));
         }
         catch
         {
@@ -172,8 +171,7 @@ public class CpuPlayerLvl : MonoBehaviour
     {
         try
         {
-            int i = int.Parse(File.ReadAllText(Application.persistentDataPath + "/youScore"));
-            return i;
+            return int.Parse(File.ReadAllText(Application.persistentDataPath + "/youScore"));
         }
         catch
         {
@@ -184,8 +182,7 @@ public class CpuPlayerLvl : MonoBehaviour
     {
         try
         {
-            int i = int.Parse(File.ReadAllText(Application.persistentDataPath + "/cpuScore"));
-            return i;
+            return int.Parse(File.ReadAllText(Application.persistentDataPath + "/cpuScore"));
         }
         catch
         {

@@ -199,7 +199,7 @@ public class DrBMain : MonoBehaviour
             footsRunBool = !footsRunBool;
             // Toggle interval shrinks with stick speed: 2 s when still, 1 s at speed 1, and never
             // below 0.5 s (speed clamped to 1.5).
-            yield return new WaitForSeconds(2 - Mathf.Clamp( mainBodyRigidBody.velocity.magnitude, 0, 1.5f)); ;
+            yield return new WaitForSeconds(2 - Mathf.Clamp( mainBodyRigidBody.velocity.magnitude, 0, 1.5f));
         }
     }
 
@@ -410,13 +410,13 @@ public class DrBMain : MonoBehaviour
     {
         hideTpose();
         loser.SetActive(true);
-        loser.transform.position = new Vector3(tposeTransform.position.x, 0, tposeTransform.position.z); ;
+        loser.transform.position = new Vector3(tposeTransform.position.x, 0, tposeTransform.position.z);
     }
     public void showWinner()
     {
         hideTpose();
         winner.SetActive(true);
-        winner.transform.position = new Vector3(tposeTransform.position.x, 0, tposeTransform.position.z); ;
+        winner.transform.position = new Vector3(tposeTransform.position.x, 0, tposeTransform.position.z);
 
     }
     /// <summary>

@@ -117,7 +117,7 @@ public class Dribling_main : MonoBehaviour
         cameraTransform = GameObject.Find("Camera").transform;
         scoreUI = GameObject.Find("Score_main");
         scoreText_main = scoreUI.GetComponent<Text>();
-        scoreText_main.text = 0 + "";
+        scoreText_main.text = "0";
         scoreMain = 0f;
 
         RFDelta = Vector3.zero;

@@ -17,7 +17,7 @@ public class HitBlock : MonoBehaviour
         }
         Debug.Log("BLOCK HIT");
         // Needs at least four AudioSources here, because the int Range excludes 4.
-        GetComponents<AudioSource>()[(Random.Range(0, 4))].Play();
+        GetComponents<AudioSource>()[Random.Range(0, 4)].Play();
 
         positionController.offset = offsetBlock;
 

@@ -136,7 +136,7 @@ public class IKHandleBullit : MonoBehaviour {
        	 head_transform = head.transform;
         	
      
-       anim = GetComponent ("Animator") as Animator;
+       anim = GetComponent<Animator>();
 
 			// Sits the body 1 unit above and 0.3 behind the right foot target before anything
 			// reads its height.

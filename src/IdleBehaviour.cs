@@ -28,7 +28,7 @@ public class IdleBehaviour : StateMachineBehaviour
         if (colliders == null)
         {
             fakeHead = GameObject.Find("FakeHeadPositionPlayer").transform;
-            fakeHeadLocalPosition = fakeHead.transform.localPosition;
+            fakeHeadLocalPosition = fakeHead.localPosition;
             colliders = GameObject.Find("t-pose").GetComponentsInChildren<BoxCollider>();
             headCollider = GameObject.Find("HeadCollider").GetComponent<SphereCollider>();
             blockCollider = GameObject.Find("CapsuleForBlock").GetComponent<SphereCollider>();

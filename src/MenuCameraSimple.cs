@@ -1215,8 +1215,7 @@ public class MenuCameraSimple : MonoBehaviour
         // DES uses the two 8-byte arrays as key and IV. The same pair must be used in decrypt
         // to read back what this writes. The Base64 output keeps the result storable as text.
         Byte[] outputByteArray = DES.Create().CreateEncryptor(desKey, desIV).TransformFinalBlock(inputByteArray, 0, inputByteArray.Length);
-        var r = Convert.ToBase64String(outputByteArray);
-        return r;
+        return Convert.ToBase64String(outputByteArray);
     }
 
     public string decrypt(string s)

@@ -32,8 +32,7 @@ public class UIBox : MonoBehaviour {
     {
         try
         {
-            string str = System.IO.File.ReadAllText(Application.persistentDataPath + "/mv");
-            return int.Parse(str);
+            return int.Parse(System.IO.File.ReadAllText(Application.persistentDataPath + "/mv"));
         }
         catch
         {
@@ -188,8 +187,7 @@ public class UIBox : MonoBehaviour {
         int count ;
         try
         {
-            string str = System.IO.File.ReadAllText(Application.persistentDataPath + "/adcount");
-            count = int.Parse(str);
+            count = int.Parse(System.IO.File.ReadAllText(Application.persistentDataPath + "/adcount"));
         }
         catch
         {

@@ -1287,15 +1287,13 @@ public class UIControl : MonoBehaviour
     {
         try
         {
-            string data = decrypt(File.ReadAllText(Application.persistentDataPath + "/score_total_time"));
-            return int.Parse(data);
+            return int.Parse(decrypt(File.ReadAllText(Application.persistentDataPath + "/score_total_time")));
         }
         catch
         {
             try
             {
-                string data = File.ReadAllText(Application.persistentDataPath + "/score_total_time");
-                return int.Parse(data);
+                return int.Parse(File.ReadAllText(Application.persistentDataPath + "/score_total_time"));
             }
             catch
             {
@@ -1312,15 +1310,13 @@ public class UIControl : MonoBehaviour
     {
         try
         {
-            string data = decrypt(File.ReadAllText(Application.persistentDataPath + "/score_total_time"));
-            return float.Parse(data);
+            return float.Parse(decrypt(File.ReadAllText(Application.persistentDataPath + "/score_total_time")));
         }
         catch
         {
             try
             {
-                string data = File.ReadAllText(Application.persistentDataPath + "/score_total_time");
-                return int.Parse(data);
+                return int.Parse(File.ReadAllText(Application.persistentDataPath + "/score_total_time"));
             }
             catch
             {
@@ -1363,7 +1359,7 @@ public class UIControl : MonoBehaviour
             lastLevel = 0;
         }
 
-        int currentLevel = int.Parse((SceneManager.GetActiveScene().name).ToString().Replace("Start_dribling_point_main_shoot_", string.Empty));
+        int currentLevel = int.Parse(SceneManager.GetActiveScene().name.Replace("Start_dribling_point_main_shoot_", string.Empty));
 
         if (lastLevel < currentLevel)
         {
@@ -1454,9 +1450,7 @@ public class UIControl : MonoBehaviour
 
         byte[] result = des.CreateEncryptor(desKey, desIV).TransformFinalBlock(inputData, 0, inputData.Length);
 
-        string returnValue = ("" + System.Convert.ToBase64String(result));
-
-        return returnValue;
+        return System.Convert.ToBase64String(result);
     }
 
 
@@ -1471,9 +1465,7 @@ public class UIControl : MonoBehaviour
 
         byte[] result = des.CreateDecryptor(desKey, desIV).TransformFinalBlock(inputData, 0, inputData.Length);
 
-        string returnValue = Encoding.Unicode.GetString(result);
-
-        return returnValue;
+        return Encoding.Unicode.GetString(result);
     }
 
 

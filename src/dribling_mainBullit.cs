@@ -118,7 +118,7 @@ public class Dribling_mainBullit : MonoBehaviour {
 
     scoreUI = GameObject.Find("Score_main");
     scoreText_main = scoreUI.GetComponent<Text>();
-    scoreText_main.text = 0 + "";
+    scoreText_main.text = "0";
     scoreMain = 0;
 
     offsetForboots = 0.25f;
