@@ -214,14 +214,14 @@ public class DrBMain : MonoBehaviour
             yield return new WaitForEndOfFrame();
         }
     }
-    float A = 0.1f;
-    float S = 0;
-    bool boolS = true;
+    float dribbleStep = 0.1f;
+    float sink = 0;
+    bool resetSink = true;
 
     Vector3 puckdeltaDr = new Vector3(0, 0, -0.1278f);
     Vector2 shootSwipe;
 
-    float D = 0.8f;
+    float danceHeight = 0.8f;
     Transform ptTransform;
     Transform pto;
     Transform pt2Transform;
@@ -240,9 +240,9 @@ public class DrBMain : MonoBehaviour
     {
         if (staticValues.shoot)
         {
-           // After the shot the skater drifts toward the stick slowly (rate 1) and to height D −
-           // S. danceTpose alternates D between 0.8 and 0.9.
-           tposeTransform.position = new Vector3(Mathf.Lerp(tposeTransform.position.x, mainBodyTransform.localPosition.x - tposeDelta.x, Time.deltaTime), Mathf.Lerp(tposeTransform.position.y, D-S, Time.deltaTime), Mathf.Lerp(tposeTransform.position.z, mainBodyTransform.localPosition.z - tposeDelta.z + lerpDistanceRun, Time.deltaTime));
+           // After the shot the skater drifts toward the stick slowly (rate 1) and to height
+           // danceHeight − sink. danceTpose alternates danceHeight between 0.8 and 0.9.
+           tposeTransform.position = new Vector3(Mathf.Lerp(tposeTransform.position.x, mainBodyTransform.localPosition.x - tposeDelta.x, Time.deltaTime), Mathf.Lerp(tposeTransform.position.y, danceHeight-sink, Time.deltaTime), Mathf.Lerp(tposeTransform.position.z, mainBodyTransform.localPosition.z - tposeDelta.z + lerpDistanceRun, Time.deltaTime));
             if (!stopAttachToStick)
             {
                 // Stick side follows the puck: short of the goal's z the stick goes left with yaw
@@ -323,7 +323,7 @@ public class DrBMain : MonoBehaviour
             if (leftByPuck)
             {
 
-                tposeTransform.position = new Vector3(Mathf.Lerp(tposeTransform.position.x, mainBodyTransform.localPosition.x - tposeDelta.x, Time.deltaTime * 20), Mathf.Lerp(tposeTransform.position.y, 0.95f-S*2, Time.deltaTime*10), Mathf.Lerp(tposeTransform.position.z, mainBodyTransform.localPosition.z - tposeDelta.z + lerpDistanceRun, Time.deltaTime * 9));
+                tposeTransform.position = new Vector3(Mathf.Lerp(tposeTransform.position.x, mainBodyTransform.localPosition.x - tposeDelta.x, Time.deltaTime * 20), Mathf.Lerp(tposeTransform.position.y, 0.95f-sink*2, Time.deltaTime*10), Mathf.Lerp(tposeTransform.position.z, mainBodyTransform.localPosition.z - tposeDelta.z + lerpDistanceRun, Time.deltaTime * 9));
            
                 // One foot tracks the skater with offsetForboots along z, and the other trails it
                 // at a fixed footOffset so the feet never overlap.
@@ -341,7 +341,7 @@ public class DrBMain : MonoBehaviour
             }
             else
             {
-                tposeTransform.position = new Vector3(Mathf.Lerp(tposeTransform.position.x, mainBodyTransform.localPosition.x - tposeDelta.x, Time.deltaTime * 20), Mathf.Lerp(tposeTransform.position.y, 0.95f-S*2, Time.deltaTime * 10), Mathf.Lerp(tposeTransform.position.z, mainBodyTransform.localPosition.z - tposeDelta.z + lerpDistanceRun, Time.deltaTime * 9));
+                tposeTransform.position = new Vector3(Mathf.Lerp(tposeTransform.position.x, mainBodyTransform.localPosition.x - tposeDelta.x, Time.deltaTime * 20), Mathf.Lerp(tposeTransform.position.y, 0.95f-sink*2, Time.deltaTime * 10), Mathf.Lerp(tposeTransform.position.z, mainBodyTransform.localPosition.z - tposeDelta.z + lerpDistanceRun, Time.deltaTime * 9));
                 LFTransform.localPosition = new Vector3(Mathf.Lerp(LFTransform.localPosition.x, tposeTransform.position.x - LFDelta.x, Time.deltaTime * 12), LFTransform.localPosition.y, Mathf.Lerp(LFTransform.localPosition.z, tposeTransform.position.z - LFDelta.z - offsetForboots, Time.deltaTime * 14));
                 RFTransform.localPosition = Vector3.Lerp(RFTransform.localPosition, LFTransform.localPosition - footOffset_2, Time.deltaTime * 14);
 
@@ -515,15 +515,15 @@ public class DrBMain : MonoBehaviour
     {
         while (true)
         {
-            // Exact float comparison works here because D is only ever assigned the literals 0.8f
-            // and 0.9f.
-            if (D == 0.9f)
+            // Exact float comparison works here because danceHeight is only ever assigned the
+            // literals 0.8f and 0.9f.
+            if (danceHeight == 0.9f)
             {
-                D = 0.8f;
+                danceHeight = 0.8f;
             }
             else
             {
-                D = 0.9f;
+                danceHeight = 0.9f;
             }
             yield return new WaitForSeconds(1);
         }
@@ -535,7 +535,7 @@ public class DrBMain : MonoBehaviour
         {
             // After the shot, dribble speed drops to 0.001 per step and runMain stops moving the
             // stick.
-            A = 0.001f;
+            dribbleStep = 0.001f;
             return;
         }
         // Dribble cycle of M fixed steps: first half moves along −z and swings the stick right,
@@ -543,11 +543,11 @@ public class DrBMain : MonoBehaviour
         // goes straight to the else branch and picks a new M.
         if (countRun < M / 2)
         {
-            // S decays by a factor of (1 − 1/M) each step. With M = 50 and S = 0.1, after 25 steps
-            // S ≈ 0.1 × 0.98^25 ≈ 0.06. S lowers the skater's target height in Update.
-            S = (S - (S / M));
+            // sink decays by a factor of (1 − 1/M) each step. With M = 50 and sink = 0.1, after 25
+            // steps sink ≈ 0.1 × 0.98^25 ≈ 0.06. sink lowers the skater's target height in Update.
+            sink = (sink - (sink / M));
 
-            currentSwipe = new Vector2(-A, 0);
+            currentSwipe = new Vector2(-dribbleStep, 0);
 
             if (leftByPuck && !anime)
             {
@@ -556,14 +556,14 @@ public class DrBMain : MonoBehaviour
         }
         else if (countRun < M)
         {
-            // boolS lets S reset to 0.1 only once, at the start of the second half.
-            if (boolS)
+            // resetSink lets sink reset to 0.1 only once, at the start of the second half.
+            if (resetSink)
             {
-                S = 0.1f;
+                sink = 0.1f;
             }
-            boolS = false;
-            S = (S - (S / M));
-            currentSwipe = new Vector2(A, 0);
+            resetSink = false;
+            sink = (sink - (sink / M));
+            currentSwipe = new Vector2(dribbleStep, 0);
 
             if (!leftByPuck && !anime)
             {
@@ -575,15 +575,15 @@ public class DrBMain : MonoBehaviour
             // The integer overload returns 50–59, so a full cycle lasts 50–59 fixed steps.
             M = UnityEngine.Random.Range(50, 60);
             countRun = 0;
-            S = 0.1f;
-            boolS = true;
+            sink = 0.1f;
+            resetSink = true;
         }
 
         oldPosition = new Vector3(mainBodyTransform.position.x, mainBodyTransform.position.y, mainBodyTransform.position.z);
         newPosition = new Vector3(mainBodyTransform.position.x - currentSwipe.y, mainBodyTransform.position.y, (mainBodyTransform.position.z + currentSwipe.x));
 
-        // Each step moves at most 0.01 along z. With A = 0.1 the clamp sets the speed; MoveTowards
-        // allows deltaTime × 8, about 0.16 at a 0.02 s step.
+        // Each step moves at most 0.01 along z. With dribbleStep = 0.1 the clamp sets the speed;
+        // MoveTowards allows deltaTime × 8, about 0.16 at a 0.02 s step.
         deltaPosition = Vector3.ClampMagnitude(newPosition - oldPosition, 0.01f);
         mainBodyTransform.position = Vector3.MoveTowards(mainBodyTransform.position, mainBodyTransform.position + deltaPosition, Time.deltaTime * 8);
         countRun += 1f;
